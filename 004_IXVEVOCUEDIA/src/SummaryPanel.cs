@@ -56,13 +56,13 @@ namespace IXVEVO.CUE.DIA
 			_viewer.Visible = !Intent.ViewerLaunched;
 			ShowText(
                 IXVEVO.CUE.Unload.Unloader.Instance.Device,
-                Unload.FileNameMapping.Count, // number of unloaded files
+                FileNameMapping.Count, // number of unloaded files
 				IXVEVO.CUE.Unload.Unloader.UnloadDirectory,
                 IXVEVO.CUE.Unload.Unloader.UnloadSubdirectory,
                 IXVEVO.CUE.Unload.Unloader.Instance.FilesDeleted,
                 IXVEVO.CUE.Unload.Unloader.Instance.FilesWriteProtected,
 				Intent.Instance.PanoramaCount,
-				Unload.PrintCopiesList.TotalPrints,
+				PrintCopiesList.TotalPrints,
 				Intent.Instance.InstantShareCount
 				);
 
