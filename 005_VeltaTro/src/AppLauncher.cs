@@ -46,8 +46,9 @@ namespace VeltaTro
 
 			process = Process.Start(path , arguments);
 			// Waits up to two minutes (120000 ms) for the new program to reach an idle input loop,
-			// and kills it if it does not.
-			if (! process.WaitForInputIdle(120000))
+			// and kills it if it does not. Mono has no input-idle state (its wait always times
+			// out), so there the wait is skipped.
+			if (Type.GetType("Mono.Runtime") == null && ! process.WaitForInputIdle(120000))
 			{
 				process.Kill();
 				throw new Exception("Did not start program " + path);

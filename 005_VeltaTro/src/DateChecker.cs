@@ -38,10 +38,9 @@ namespace VeltaTro
 	{
 		private const string datePattern = "MM/DD/YYYY HH:MM:SS";
 		/// <summary>
-		/// The data is static but never created in this file. Every member that uses it throws
-		/// until data is assigned, and all instances share it.
+		/// The data is static, so all instances share it.
 		/// </summary>
-		private static DateCheckerData data = null;
+		private static DateCheckerData data = new DateCheckerData();
 		#region  Setters and Getters
 		public string DateInfo
 		{
@@ -151,11 +150,11 @@ namespace VeltaTro
 		TimeSpan deviceThreshold = TimeSpan.FromDays(60.0);
 		TimeSpan sixMonths = TimeSpan.FromDays(182.5);
 		/// <summary>
-		/// Both bounds start at the current time, so the first and last dates are found relative to
-		/// now. A set with no DCIM files leaves both at that instant.
+		/// The bounds start at the ends of the calendar, so the first and last dates are the photos'
+		/// own. A set with no DCIM files leaves the first date after the last.
 		/// </summary>
-		DateTime oldDate = DateTime.UtcNow;
-		DateTime futureDate = DateTime.UtcNow;
+		DateTime oldDate = DateTime.MinValue;
+		DateTime futureDate = DateTime.MaxValue;
 
 		private bool IsSuspiciousDate(DateTime date)
 		{

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections;
 
 using ZendaLin;
-using HpqNUtil;
 using System.Collections.Specialized;
 
 namespace VeltaTro

@@ -4,7 +4,6 @@ using System.Xml;
 using System.IO;
 using System.Collections.Specialized;
 using ZendaLin;
-using HpqNUtil;
 
 namespace VeltaTro
 {

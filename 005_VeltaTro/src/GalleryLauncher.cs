@@ -6,7 +6,6 @@ using System.Collections;
 using System.Xml;
 using Microsoft.Win32;
 using VeltaTro;
-using HpqNUtil;
 
 namespace VeltaTro
 {

@@ -500,8 +500,8 @@ namespace VeltaTro
 			// The wait form is shown on the calling thread while the program loads.
 			TimerForm.Show();
 
-			//wait for start panorama maker to be completely loaded
-			if (!panoApp.WaitForInputIdle(2*60*1000) /* 2 mins */)
+			//wait for start panorama maker to be completely loaded (not under Mono, whose wait always times out)
+			if (Type.GetType("Mono.Runtime") == null && !panoApp.WaitForInputIdle(2*60*1000) /* 2 mins */)
 			{
 				// If for some reason panorama maker couldn't be started, kill this process and go on
 				panoApp.Kill();

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.IO;
 using System.Xml;
-using CynotroService;
 using System.Diagnostics;
 
 namespace VeltaTro

@@ -1,5 +1,3 @@
-using CynotroService;
-
 namespace VeltaTro
 {
 	public interface IDateChecker
