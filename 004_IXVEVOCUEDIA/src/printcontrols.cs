@@ -416,7 +416,7 @@ namespace IXVEVO.CUE.DIA
 			ArrayList items = parser.Parse();
 			foreach (VeltaTro.DpofItem item in items)
 			{
-				ArrayList names = item.GetImages();
+				System.Collections.Specialized.StringCollection names = item.GetImages();
 				foreach (string name in names)
 				{
 					// LastIndexOf gives -1 when there is no slash, so Substring(0) keeps the whole
