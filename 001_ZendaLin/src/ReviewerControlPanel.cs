@@ -13,10 +13,6 @@ namespace ZendaLin
 	public class ReviewerControlPanel : System.Windows.Forms.UserControl
 	{
 		#region members
-		/// <summary>
-		/// May be the same object as selections; the Photos setter shares it instead of copying
-		/// when DefaultSelection is true.
-		/// </summary>
 		private PhotoImageList photoList;
 		private PhotoImageList selections = new PhotoImageList();
 		private int currentPhoto = 0;
@@ -61,14 +57,12 @@ namespace ZendaLin
 			set
 			{
 				photoList = value;
+				selections = new PhotoImageList();			
 				if (defaultSelection)
 				{
-					// Both fields now refer to one list object, so every photo starts ticked.
-					selections = photoList;
-				}
-				else
-				{
-					selections = new PhotoImageList();			
+					// A copy, so every photo starts ticked and unticking one keeps it in the list.
+					foreach(String p in photoList.Photos)
+						selections.Add(p);
 				}
 
 				FillFileList();

@@ -22,8 +22,8 @@ namespace ZendaLin {
 		/// Call this method to have this instance of Unload wait for events from other instances
 		/// </summary>
 		public static void ListenForEvent() {
-			// NT with major version above 4 uses a FileSystemWatcher. Older systems fall back to
-			// polling.
+			// NT with major version above 4, and Unix, use a FileSystemWatcher. Older systems fall
+			// back to polling.
 			if(IsXP()) {
 				Log.Append("Signal", "ListenForEvent -- Begin");
 				FileSystemWatcher watcher = new FileSystemWatcher();
@@ -82,7 +82,8 @@ namespace ZendaLin {
 
 		private static bool IsXP() {
 			return Environment.OSVersion.Platform == PlatformID.Win32NT
-				&& Environment.OSVersion.Version.Major > 4;
+				&& Environment.OSVersion.Version.Major > 4
+				|| Environment.OSVersion.Platform == PlatformID.Unix;
 		}
 
 		private static void ListenOnWindows2K() {

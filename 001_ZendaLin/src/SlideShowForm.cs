@@ -41,6 +41,8 @@ namespace ZendaLin
 			theForm = this;
 
 			invoker = new MethodInvoker(DisplayPhoto);
+			// The thread's first BeginInvoke needs the window handle.
+			CreateHandle();
 					
 			displayThread = new System.Threading.Thread(new System.Threading.ThreadStart(this.DisplayThread));
 			displayThread.Start();

@@ -22,7 +22,7 @@ namespace ZendaLin
 			// Does nothing if the directory exists, so it is safe to call each time.
 			Directory.CreateDirectory(TempDir);
 			// The name is not made unique: the same baseName always gives the same path.
-			return TempDir + @"\" + baseName;
+			return TempDir + Path.DirectorySeparatorChar + baseName;
 		}
 	}
 }

@@ -66,9 +66,9 @@ namespace ZendaLin {
 			String s = path.Replace(":", @"\");
 			s = s.Replace(@"\\", @"\");
 
-			String dir = ThumbnailDirectory + @"\" + Path.GetDirectoryName(s);
+			String dir = ThumbnailDirectory + Path.DirectorySeparatorChar + Path.GetDirectoryName(s);
 			Log.Append("ThumbnailCache", "dir = " + dir + "");
-			return dir + @"\" + Path.GetFileName(path);
+			return dir + Path.DirectorySeparatorChar + Path.GetFileName(path);
 		}
 
 		[Test] public void TestDownSampling() {

@@ -217,7 +217,7 @@ namespace IXVEVO.CUE.DIASettings
         /// </summary>
         private void InitializeComponent()
 		{
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(SettingsPanel3));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsPanel3));
             this._renameCounter = new System.Windows.Forms.NumericUpDown();
             this._startingAtLabel = new System.Windows.Forms.Label();
             this._newNameField = new System.Windows.Forms.TextBox();
