@@ -283,7 +283,8 @@ namespace Tests
 			Assert.AreEqual(0, DpofParser.DpofCounter("[JOB]\r\nPRT QTY = 0\r\n<IMG SRC = \"A.JPG\">\r\n"));
 			string details = Details(new string[] { pics[0], pics[1] + "x" }, null).Replace("IMG_0002.JPGx</camerapath>", "IMG_0001.JPG</camerapath>");
 			Assert.AreEqual(pics[0], ImageMapFile.ImageMap(details)["IMG_0001.JPG"]);
-			Assert.AreSame(ImageMapFile.ImageMap(details), ImageMapFile.ImageMap(Details(pics, null)));
+			Assert.AreSame(ImageMapFile.ImageMap(details), ImageMapFile.ImageMap(details));
+			Assert.AreEqual(pics[1], ImageMapFile.ImageMap(Details(pics, null))["IMG_0002.JPG"], "another XML builds the map again");
 		}
 
 		static string[] ToArray(System.Collections.Specialized.StringCollection c)

@@ -11,17 +11,19 @@ namespace VeltaTro
 	public class ImageMapFile
 	{
 		static StringDictionary map = null;
+		static string mapXml = null;
 		public ImageMapFile()
 		{
 		}
 		/// <summary>
-		/// The first map built is cached for the life of the process, so every later call returns
-		/// it and ignores its argument. Keys are camera file names without folders, and the first
-		/// path seen for a duplicate name wins.
+		/// The map is cached and built again only for another XML, so a call after the pictures
+		/// were renamed maps to the new names. Keys are camera file names without folders, and the
+		/// first path seen for a duplicate name wins.
 		/// </summary>
 		public static StringDictionary ImageMap (string xmlString)
 		{
-			if (map != null) { return map;}
+			if (map != null && xmlString == mapXml) { return map;}
+			mapXml = xmlString;
 			map = new StringDictionary();
 			// parse the string
 			// map camerapath to pcpath
