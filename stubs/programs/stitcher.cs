@@ -29,7 +29,7 @@ namespace Stubs
         int width = 0, height = int.MaxValue;
         foreach ( XmlNode file in doc.SelectNodes( "*/files/file" ) )
         {
-          Image picture = Image.FromFile( file.InnerText );
+          Image picture = Image.FromStream( new MemoryStream( File.ReadAllBytes( file.InnerText ) ) );
           pictures.Add( picture );
           height = Math.Min( height, picture.Height );
         }
