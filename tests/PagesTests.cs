@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -36,18 +35,8 @@ namespace Tests
 			Stubs.setup.Run(new string[0]);
 			foreach (string log in new string[] { "stitcher.log", "hpqisiex.log", "hpqvpswp.log", "hpqsnapf.log" })
 				File.Delete(tmp + log);
-			// What one wizard run keeps for its life: the image map, the panoramas, the chosen
-			// keywords, the engine's listeners, the choices of the pages.
-			typeof(VeltaTro.ImageMapFile).GetField("map", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			VeltaTro.MpvWriter.GetPanoFiles().Clear();
-			typeof(KeywordPanel).GetField("_selections", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			ResetEngine();
-			Intent.SnapfishTransfer = false;
-			Intent.ViewerLaunched = false;
-			Intent.Instance.PanoFails = 0;
-			DateCheck.FixFirstDate = null;
+			Shared.ResetWizard();
 			DiaForm.Mode = DiaForm.FormMode.START;
-			DiaForm.AutoNext = false;
 
 			form = new Form();
 			form.Controls.Add(new ButtonPanel());
@@ -60,20 +49,12 @@ namespace Tests
 		public void TearDown()
 		{
 			form.Dispose();
-			ResetEngine();
+			Shared.ResetEngine();
 			foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
 				File.SetAttributes(f, FileAttributes.Normal);
 			Directory.Delete(dir, true);
 			if (Directory.Exists(tmp + "Snapfish"))
 				Directory.Delete(tmp + "Snapfish", true);
-		}
-
-		// Lets the camera go and drops the listeners of earlier panels.
-		static void ResetEngine()
-		{
-			Unloader.Instance.EndUnload();
-			foreach (string e in new string[] { "HandleStatus", "HandleInitDone", "HandleProgress", "HandleDone", "HandleError" })
-				typeof(Unloader).GetField(e, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Unloader.Instance, null);
 		}
 
 		// A new sample card, the current device, transferring into dir/pictures with no subfolder.
@@ -243,6 +224,7 @@ namespace Tests
 			CheckedListBox list = (CheckedListBox)Find(center, typeof(CheckedListBox), null);
 			int i = list.Items.IndexOf(device);
 			Assert.AreNotEqual(-1, i, "keyword added");
+			Application.DoEvents();  // Mono lays the refilled list out before an item can be selected
 			list.SetItemChecked(i, true);
 			list.SelectedIndex = i;
 			Assert.IsTrue(Page("ApplyKeyword"));

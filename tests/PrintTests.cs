@@ -30,11 +30,7 @@ namespace Tests
 			Stubs.setup.Run(new string[0]);
 			printLog = Path.GetTempPath() + "hpqprntw.log";
 			File.Delete(printLog);
-			PrintCopiesList.Instance.Clear();
-			// The engine is one for the process: panels of earlier tests must not hear this transfer.
-			foreach (FieldInfo f in typeof(Unloader).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-					f.SetValue(Unloader.Instance, null);
+			Shared.ResetWizard();
 			form = new Form();
 			form.Controls.Add(new ButtonPanel());
 			form.Show();
@@ -44,6 +40,7 @@ namespace Tests
 		public void TearDown()
 		{
 			form.Dispose();
+			Shared.ResetEngine();
 			File.Delete(printLog);
 			foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
 				File.SetAttributes(f, FileAttributes.Normal);

@@ -37,6 +37,7 @@ namespace Tests
 			Options.SetOption(device, "UnloadDir0", output);
 			Options.SetOption(device, "SubfolderIndex", "2");
 			Options.SetOption(device, "Delete", "false");
+			Shared.ResetEngine();
 
 			events = ArrayList.Synchronized(new ArrayList());
 			finished = new AutoResetEvent(false);
@@ -50,12 +51,7 @@ namespace Tests
 		[TearDown]
 		public void TearDown()
 		{
-			unloader.HandleStatus -= new Unloader.EventInitializing(OnStatus);
-			unloader.HandleInitDone -= new Unloader.EventOccurred(OnInitDone);
-			unloader.HandleProgress -= new Unloader.EventOccurred(OnProgress);
-			unloader.HandleDone -= new Unloader.EventOccurred(OnDone);
-			unloader.HandleError -= new Unloader.EventOccurred(OnError);
-			unloader.EndUnload();
+			Shared.ResetEngine();
 			foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
 				File.SetAttributes(f, FileAttributes.Normal);
 			Directory.Delete(dir, true);
@@ -198,9 +194,9 @@ namespace Tests
 			Initialize();
 			unloader.HandleProgress += new Unloader.EventOccurred(unloader.StopUnload);
 			unloader.StartUnload();
-			bool done = finished.WaitOne(1500);
+			Assert.IsTrue(Shared.EngineDone());
 			unloader.HandleProgress -= new Unloader.EventOccurred(unloader.StopUnload);
-			Assert.IsFalse(done);
+			Assert.IsFalse(finished.WaitOne(0), "no done event");
 			Assert.AreEqual(new object[] { "1 0 ", "1 100 " + Path.Combine(output, "IMG_0001.JPG") }, events.ToArray());
 			Assert.AreEqual(1, Directory.GetFiles(output).Length);
 		}

@@ -72,12 +72,14 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Answers the next modal dialog (message box, ConfirmAppWindow) opened on this thread.
+		/// Answers the next modal dialog (message box, ConfirmAppWindow) opened on this thread,
+		/// not one that was open before.
 		/// </summary>
 		class Answerer
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			DialogResult answer;
+			System.Collections.ArrayList before = new System.Collections.ArrayList(Application.OpenForms);
 			public string Answered;
 
 			public Answerer(DialogResult answer)
@@ -91,7 +93,7 @@ namespace Tests
 			void OnTick(object sender, EventArgs e)
 			{
 				foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
-					if (f.Modal)
+					if (f.Modal && !f.InvokeRequired && !before.Contains(f))
 					{
 						Answered = f.GetType().Name;
 						timer.Stop();
@@ -229,7 +231,8 @@ namespace Tests
 		public void SlideShowEndsOrLoopsUntilClicked()
 		{
 			PhotoImageList list = new PhotoImageList();
-			list.ListMediaFiles(dir, MediaType.Picture, false);
+			list.Add(Path.Combine(dir, "a.jpg"));
+			list.Add(Path.Combine(dir, "c.jpg"));
 			SlideShowForm show = new SlideShowForm(list, 1, false);
 			show.Show();
 			PictureBox box = (PictureBox)show.Controls[0];
@@ -247,11 +250,13 @@ namespace Tests
 
 			show = new SlideShowForm(list, 1, true);
 			show.Show();
-			end = DateTime.Now.AddSeconds(4.5);
+			end = DateTime.Now.AddSeconds(2.5);
 			while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
 			Assert.IsFalse(show.IsDisposed, "looping");
 			Raise(show.Controls[0], "OnClick");
 			Assert.IsTrue(show.IsDisposed);
+			// A picture the show had posted before the click is shown while the files are there.
+			for (int i = 0; i < 10; i++) { Application.DoEvents(); Thread.Sleep(20); }
 		}
 
 		// Job 4: scale and cache; a broken file gets a readable placeholder thumbnail.
@@ -267,8 +272,8 @@ namespace Tests
 
 			string thumb = ThumbnailCache.Thumbnail(a, 50);
 			Assert.AreEqual(new Size(52, 37), new PhotoImage(thumb).ImageData.Size);
-			DateTime made = File.GetLastWriteTime(thumb);
-			Thread.Sleep(1100);
+			DateTime made = new DateTime(2020, 1, 1);
+			File.SetLastWriteTime(thumb, made);
 			Assert.AreEqual(thumb, ThumbnailCache.Thumbnail(a, 80));
 			Assert.AreEqual(made, File.GetLastWriteTime(thumb), "reused");
 
