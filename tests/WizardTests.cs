@@ -43,23 +43,7 @@ namespace Tests
 			CommandLine.ParseCommandLine(new string[] { device });
 			DiaForm.IsDeviceSelected = true;
 			DiaForm.Mode = DiaForm.FormMode.ALLOW_CLOSE;
-			DiaForm.AutoNext = false;
-			Intent.SnapfishTransfer = false;
-			Intent.ViewerLaunched = false;
-			Intent.Instance.PanoFails = 0;
-			DateCheck.FixFirstDate = null;
-			VeltaTro.MpvWriter.GetPanoFiles().Clear();
-			typeof(VeltaTro.ImageMapFile).GetField("map", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			typeof(KeywordPanel).GetField("_selections", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			Unloader.Instance.EndUnload();
-			// What one wizard run keeps for its life: the choices of the pages, the listeners of the
-			// bar, the engine and the progress page.
-			foreach (string e in new string[] { "HelpEvent", "SettingsEvent", "BackEvent", "NextEvent", "CancelEvent" })
-				typeof(ButtonPanel).GetField(e, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			foreach (string e in new string[] { "HandleStatus", "HandleInitDone", "HandleProgress", "HandleDone", "HandleError" })
-				typeof(Unloader).GetField(e, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Unloader.Instance, null);
-			typeof(FileNameMapping).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-			typeof(ProgressViewPanel).GetField("i", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Shared.ResetWizard();
 
 			// Closes the message boxes the wizard shows, as the user's OK.
 			answer = new System.Windows.Forms.Timer();
@@ -71,11 +55,12 @@ namespace Tests
 		[TearDown]
 		public void TearDown()
 		{
+			// A page still connecting must not report the card removed below.
+			Shared.ResetEngine();
 			answer.Dispose();
 			if (form != null)
 				form.Dispose();
 			form = null;
-			Unloader.Instance.EndUnload();
 			foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
 				File.SetAttributes(f, FileAttributes.Normal);
 			Directory.Delete(dir, true);
@@ -249,11 +234,13 @@ namespace Tests
 		public void NonInteractiveGoesStraightToTheSummary()
 		{
 			CommandLine.ParseCommandLine(new string[] { "/NonInteractive", device });
+			File.Delete(Path.GetTempPath() + "PrintJob.xml");
 			Start();
 			Assert.IsTrue(WaitFor("SummaryPanel", 30));
 			Transferred();
 			Assert.AreEqual(Res.StrNonInteractive1, Text("_prints"));
 			Assert.AreEqual(Res.StrNonInteractive3, Text("_panos"));
+			Assert.IsFalse(File.Exists(Path.GetTempPath() + "PrintJob.xml"), "the card's marks are left to the user");
 		}
 
 		[Test]

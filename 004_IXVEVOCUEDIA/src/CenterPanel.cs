@@ -77,13 +77,13 @@ namespace IXVEVO.CUE.DIA
 					MoveOn();
 					break;
 				case "Panorama":
-					if (Intent.Instance.PanoramaCount > 0)
+					if (Intent.Instance.PanoramaCount > 0 && Interactive)
 						Intent.Instance.PanoFails = new VeltaTro.PanoramaRequester().SExecute(
 							Unloader.Instance.Intents, _details, DeviceSelection.CurrentDevice);
 					MoveOn();
 					break;
 				case "InstantShare":
-					if (Intent.Instance.InstantShareCount > 0)
+					if (Intent.Instance.InstantShareCount > 0 && Interactive)
 						new VeltaTro.EServiceRequester().Execute(
 							Unloader.Instance.Intents, _details, DeviceSelection.CurrentDevice);
 					MoveOn();
@@ -184,6 +184,15 @@ namespace IXVEVO.CUE.DIA
 
 		// Print page: in print mode the copies order goes to the print program; a plain transfer
 		// prints the card's DPOF order. Cancel after the transfer drops the order unprinted.
+		/// <summary>
+		/// Set by the progress page. A non-interactive transfer leaves the card's print, share and
+		/// panorama marks to the user, as the summary then says.
+		/// </summary>
+		private bool Interactive
+		{
+			get { return Options.GetOption(DeviceSelection.CurrentDevice, "Interactive", "true") == "true"; }
+		}
+
 		private void Print()
 		{
 			Log.Append("CenterPanel", "Print");
@@ -202,7 +211,7 @@ namespace IXVEVO.CUE.DIA
 					writer.Close();
 					VeltaTro.AppLauncher.RunApplication("hpqprntw", "", "-order \"" + orderFile + "\"");
 				}
-				else if (Intent.Instance.PrintCount > 0)
+				else if (Intent.Instance.PrintCount > 0 && Interactive)
 					new VeltaTro.PrintRequester().Execute(Unloader.Instance.Dpof, _details, DeviceSelection.CurrentDevice);
 			}
 			catch (Exception e)
