@@ -93,7 +93,10 @@ namespace Tests
 			panel.Initialize();
 			DateTime end = DateTime.Now.AddSeconds(30);
 			while (!ProgressViewPanel.stopped && DateTime.Now < end)
+			{
 				Application.DoEvents();
+				Thread.Sleep(20);
+			}
 			Assert.IsTrue(ProgressViewPanel.stopped, "transfer done");
 			for (int i = 0; i < 20; i++)
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -67,7 +68,10 @@ namespace Tests
 			panel.Initialize();
 			DateTime end = DateTime.Now.AddSeconds(30);
 			while (!ProgressViewPanel.stopped && DateTime.Now < end)
+			{
 				Application.DoEvents();
+				Thread.Sleep(20);
+			}
 			Assert.IsTrue(ProgressViewPanel.stopped, "transfer done");
 			DiaForm.Mode = DiaForm.FormMode.UNLOAD_DONE;
 			return panel;
