@@ -119,6 +119,12 @@ namespace Tests
 				Application.DoEvents();
 				Thread.Sleep(20);
 			}
+			// The engine's thread sets the print, share and panorama counts after this one.
+			for (int i = 0; i < 15; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
 		}
 
 		// The card's five pictures are in the destination.
