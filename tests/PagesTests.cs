@@ -87,17 +87,7 @@ namespace Tests
 		// The Progress page until the transfer is over, then the Print page (which takes the details).
 		void Transfer()
 		{
-			ProgressViewPanel.stopped = false;
-			ProgressPrintPanel panel = new ProgressPrintPanel();
-			form.Controls.Add(panel);
-			panel.Initialize();
-			DateTime end = DateTime.Now.AddSeconds(30);
-			while (!ProgressViewPanel.stopped && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			Assert.IsTrue(ProgressViewPanel.stopped, "transfer done");
+			ProgressPrintPanel panel = Shared.Transfer(form);
 			for (int i = 0; i < 20; i++)
 			{
 				Application.DoEvents();

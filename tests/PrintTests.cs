@@ -61,18 +61,7 @@ namespace Tests
 			Options.SetOption("unload", "ProgressPanel", mode);
 			Options.SetOption("unload", "DefaultPrints", "1");
 
-			ProgressViewPanel.stopped = false;
-			ProgressPrintPanel panel = new ProgressPrintPanel();
-			panel.Dock = DockStyle.Fill;
-			form.Controls.Add(panel);
-			panel.Initialize();
-			DateTime end = DateTime.Now.AddSeconds(30);
-			while (!ProgressViewPanel.stopped && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			Assert.IsTrue(ProgressViewPanel.stopped, "transfer done");
+			ProgressPrintPanel panel = Shared.Transfer(form);
 			DiaForm.Mode = DiaForm.FormMode.UNLOAD_DONE;
 			return panel;
 		}

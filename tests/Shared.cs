@@ -63,6 +63,27 @@ namespace Tests
 		/// <summary>
 		/// The engine, the bar's listeners and the pages' choices as a new wizard run finds them.
 		/// </summary>
+		/// <summary>
+		/// The Progress page on form until the engine's transfer is over, the window's events handled
+		/// with pauses meanwhile (the engine's thread changes the page's controls).
+		/// </summary>
+		public static ProgressPrintPanel Transfer(Form form)
+		{
+			ProgressViewPanel.stopped = false;
+			ProgressPrintPanel panel = new ProgressPrintPanel();
+			panel.Dock = DockStyle.Fill;
+			form.Controls.Add(panel);
+			panel.Initialize();
+			DateTime end = DateTime.Now.AddSeconds(30);
+			while (!ProgressViewPanel.stopped && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			Assert.IsTrue(ProgressViewPanel.stopped, "transfer done");
+			return panel;
+		}
+
 		public static void ResetWizard()
 		{
 			ResetEngine();
