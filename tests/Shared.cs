@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -9,9 +10,8 @@ using IXVEVO.CUE.Unload;
 namespace Tests
 {
 	/// <summary>
-	/// A control that fails to paint under Mono (the engine's thread changes a page's controls
-	/// while it paints) ends in Application.Exit when nothing handles the exception, which closes
-	/// every window of the running tests: the exception is written out instead.
+	/// An exception on the window's thread that nothing handles would open Mono's exception
+	/// dialog, which nobody answers: it is written out instead.
 	/// </summary>
 	[SetUpFixture]
 	public class UiThreadExceptions
@@ -28,7 +28,7 @@ namespace Tests
 	/// <summary>
 	/// What the process keeps from one test to the next, set back by the fixtures' SetUp: the one
 	/// transfer engine with its worker and the listeners of earlier tests' panels (a page left
-	/// listening shows a message box on the engine's thread that nobody answers), and what one
+	/// listening shows a message box that nobody answers), and what one
 	/// wizard run keeps for its life.
 	/// </summary>
 	static class Shared
@@ -52,20 +52,21 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Waits up to 10 s for the engine's worker thread to end.
+		/// Waits up to 10 s for the engine's worker thread to end, handling meanwhile the window's
+		/// events, which the engine raises on this thread.
 		/// </summary>
 		public static bool EngineDone()
 		{
 			Thread worker = (Thread)typeof(Unloader).GetField("_worker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Unloader.Instance);
-			return worker == null || worker.Join(10000);
+			DateTime end = DateTime.Now.AddSeconds(10);
+			while (worker != null && !worker.Join(20) && DateTime.Now < end)
+				Application.DoEvents();
+			return worker == null || !worker.IsAlive;
 		}
 
 		/// <summary>
-		/// The engine, the bar's listeners and the pages' choices as a new wizard run finds them.
-		/// </summary>
-		/// <summary>
-		/// The Progress page on form until the engine's transfer is over, the window's events handled
-		/// with pauses meanwhile (the engine's thread changes the page's controls).
+		/// The Progress page on form until the engine's transfer is over, the window's events, where
+		/// the engine raises its own, handled with pauses meanwhile.
 		/// </summary>
 		public static ProgressPrintPanel Transfer(Form form)
 		{
@@ -84,11 +85,13 @@ namespace Tests
 			return panel;
 		}
 
+		/// <summary>
+		/// The engine, the bar's listeners and the pages' choices as a new wizard run finds them.
+		/// </summary>
 		public static void ResetWizard()
 		{
 			ResetEngine();
 			Clear(typeof(ButtonPanel), null, "HelpEvent", "SettingsEvent", "BackEvent", "NextEvent", "CancelEvent");
-			Clear(typeof(VeltaTro.ImageMapFile), null, "map");
 			Clear(typeof(KeywordPanel), null, "_selections");
 			Clear(typeof(FileNameMapping), null, "_instance");
 			Clear(typeof(ProgressViewPanel), null, "i");
@@ -96,9 +99,36 @@ namespace Tests
 			PrintCopiesList.Instance.Clear();
 			Intent.SnapfishTransfer = false;
 			Intent.ViewerLaunched = false;
+			Intent.IntentsSkipped = false;
 			Intent.Instance.PanoFails = 0;
 			DateCheck.FixFirstDate = null;
 			DiaForm.AutoNext = false;
+		}
+
+		/// <summary>
+		/// The first control under parent of the type, with the text unless that is null.
+		/// </summary>
+		public static Control Find(Control parent, Type type, string text)
+		{
+			foreach (Control c in parent.Controls)
+			{
+				if (type.IsInstanceOfType(c) && (text == null || c.Text == text))
+					return c;
+				Control found = Find(c, type, text);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Deletes a test's folder of cards and pictures, the cards' read-only pictures included.
+		/// </summary>
+		public static void DeleteCards(string dir)
+		{
+			foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+				File.SetAttributes(f, FileAttributes.Normal);
+			Directory.Delete(dir, true);
 		}
 	}
 }

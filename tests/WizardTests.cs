@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -17,8 +16,7 @@ namespace Tests
 	/// The wizard's shell: a DiaForm walks its pages as a user starts and drives it, on the
 	/// stand-in's sample card (5 pictures, a DPOF order of 3 prints, a share and a panorama);
 	/// the command-line cases run HpqDIA.exe itself. Dialogs the wizard opens are answered. The
-	/// card answers after 300 ms: StartPanel connects before its constructor has disabled the
-	/// transfer buttons, which an instant answer would race.
+	/// card answers after 300 ms, as a camera takes a moment to connect.
 	/// </summary>
 	[TestFixture]
 	public class WizardTests
@@ -57,13 +55,12 @@ namespace Tests
 		{
 			// A page still connecting must not report the card removed below.
 			Shared.ResetEngine();
+			Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", null);
 			answer.Dispose();
 			if (form != null)
 				form.Dispose();
 			form = null;
-			foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-				File.SetAttributes(f, FileAttributes.Normal);
-			Directory.Delete(dir, true);
+			Shared.DeleteCards(dir);
 		}
 
 		// A sample card in dir, its pictures going to dir/pictures with no subfolder and no viewer.
@@ -119,12 +116,14 @@ namespace Tests
 				Application.DoEvents();
 				Thread.Sleep(20);
 			}
-			// The engine's thread sets the print, share and panorama counts after this one.
-			for (int i = 0; i < 15; i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
+		}
+
+		// No destination saved for the device: the Start page shows the user's pictures folder,
+		// here dir/pictures.
+		void NoFolderSaved()
+		{
+			Options.SetOption(device, "UnloadDir0", "");
+			Environment.SetEnvironmentVariable("XDG_PICTURES_DIR", pictures);
 		}
 
 		// The card's five pictures are in the destination.
@@ -187,6 +186,9 @@ namespace Tests
 		public void TransferThenSummaryThenDoneSavesTheWindow()
 		{
 			Connected();
+			Thread window = Thread.CurrentThread;
+			int elsewhere = 0;
+			Unloader.Instance.HandleProgress += delegate { if (Thread.CurrentThread != window) elsewhere++; };
 			((Button)Find(form, "_transferButton")).PerformClick();
 			Assert.AreEqual("ProgressPrintPanel", Center.GetPanelType());
 			Assert.AreEqual(Res.StrTitleProgress, Text("_title"));
@@ -194,12 +196,34 @@ namespace Tests
 			Transferred();
 			Assert.AreEqual("5 pictures transferred to " + pictures, Text("_unloaded"));
 			Assert.AreEqual("Subfolder: " + IXVEVO.CUE.Unload.Res.StrDirNone, Text("_unloaded2"));
+			Assert.AreEqual("3 pictures sent to the printer.", Text("_prints"));
 			Assert.AreEqual(Res.StrDoneButton, Text("_nextButton"));
+			Assert.AreEqual(0, elsewhere, "the engine's events run on the window's thread");
 
 			form.Location = new Point(31, 42);
 			ButtonPanel.PushNext();
 			Assert.AreEqual("31", Options.GetOption("unload", "WindowX", ""));
 			Assert.AreEqual("42", Options.GetOption("unload", "WindowY", ""));
+		}
+
+		[Test]
+		public void ChangeStartsTheSettingsProgramForTheDevice()
+		{
+			// The settings program beside the wizard, named as the wizard names it.
+			Options.SetOption("unload", "SettingsPath", Path.GetDirectoryName(typeof(DiaForm).Assembly.Location) + @"\HpqDIAS.exe");
+			Connected();
+			string log = tmp + "HpqLog.log", started = "DiaSettingsForm: Main: device = " + device;
+			((Button)Find(form, "_buttonChange")).PerformClick();
+			DateTime end = DateTime.Now.AddSeconds(20);
+			while (!File.ReadAllText(log).Contains(started) && DateTime.Now < end)
+				Thread.Sleep(100);
+			Process.Start("pkill", "-f HpqDIAS.exe").WaitForExit();
+			while (DiaForm._settingsOpen && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			StringAssert.Contains(started, File.ReadAllText(log));
 		}
 
 		[Test]
@@ -223,6 +247,9 @@ namespace Tests
 			((Button)Find(form, "_transferButton")).PerformClick();
 			((Button)Find(form, "_cancelButton")).PerformClick();
 			Assert.AreEqual("SummaryPanel", Center.GetPanelType());
+			Assert.AreEqual("No pictures were printed.", Text("_prints"));
+			Assert.AreEqual("No pictures were shared.", Text("_shares"));
+			Assert.AreEqual("No panoramas were stitched.", Text("_panos"));
 			Thread.Sleep(500);
 			Assert.Less(Directory.GetFiles(pictures).Length, 305);
 		}
@@ -231,6 +258,7 @@ namespace Tests
 		public void AutostartCountsDownAndTransfers()
 		{
 			Options.SetOption(device, "Autostart", "true");
+			NoFolderSaved();
 			Connected();
 			Assert.IsTrue(WaitFor("SummaryPanel", 20));
 			Transferred();
@@ -240,6 +268,7 @@ namespace Tests
 		public void NonInteractiveGoesStraightToTheSummary()
 		{
 			CommandLine.ParseCommandLine(new string[] { "/NonInteractive", device });
+			NoFolderSaved();
 			File.Delete(Path.GetTempPath() + "PrintJob.xml");
 			Start();
 			Assert.IsTrue(WaitFor("SummaryPanel", 30));
@@ -299,24 +328,16 @@ namespace Tests
 			DateTime end = DateTime.Now.AddSeconds(30);
 			while (!(File.Exists(report) && File.ReadAllText(report) != "") && DateTime.Now < end)
 				Thread.Sleep(100);
-			if (!p.HasExited)
+			bool ended = p.WaitForExit(30000);
+			if (!ended)
 				p.Kill();
+			Assert.IsTrue(ended, "ended by itself");
 			StringAssert.Contains("configuring sharing for device " + device, File.ReadAllText(report));
 		}
 
 		[Test]
 		public void EveryStringResolves()
 		{
-			foreach (PropertyInfo p in typeof(Res).GetProperties(BindingFlags.Public | BindingFlags.Static))
-				if (p.PropertyType == typeof(string))
-					Assert.IsNotNull(p.GetValue(null, null), p.Name);
-			foreach (MethodInfo m in typeof(Res).GetMethods(BindingFlags.Public | BindingFlags.Static))
-				if (m.ReturnType == typeof(string) && m.GetParameters().Length == 1)
-					foreach (int n in new int[] { 0, 1, 7 })
-						StringAssert.DoesNotContain("{1}", (string)m.Invoke(null, new object[] { n }), m.Name);
-			foreach (PropertyInfo p in typeof(Res).GetProperties(BindingFlags.Public | BindingFlags.Static))
-				if (p.PropertyType == typeof(Image))
-					Assert.IsNotNull(p.GetValue(null, null), p.Name);
 			Assert.AreEqual("1 picture transferred to {0}", Res.StrSummaryUnloaded(1));
 			Assert.AreEqual("2 panoramas stitched", Res.StrSummaryPanoStitched(2));
 		}

@@ -57,20 +57,12 @@ namespace ZendaLin
 			this.ResumeLayout(true);
 		}
 
-		private delegate void AddThumbnailInvoker(string path);
-
 		/// <summary>
 		/// A missing file throws. A file that cannot be shown as a picture gets placeholder
-		/// artwork from PictureControl. A call from another thread is carried out on the panel's
-		/// own thread, where its controls are painted.
+		/// artwork from PictureControl.
 		/// </summary>
 		public void AddThumbnail(string path)
 		{
-			if (InvokeRequired)
-			{
-				Invoke(new AddThumbnailInvoker(AddThumbnail), new object[] { path });
-				return;
-			}
 			Log.Append("GalleryPanel", "AddThumbnail (" + path + ")");
 			if (!File.Exists(path))
 				throw new FileNotFoundException("ZendaLin.GalleryPanel.AddThumbnail: no such file", path);

@@ -35,12 +35,9 @@ namespace IXVEVO.CUE.DIA
 
 		// The panel most recently made; the static members work on it.
 		private static ButtonPanel _instance;
-		private static Mode _mode;
 		private static int _countDown = CountDownSeconds;
 
 		private System.Windows.Forms.Button _helpButton;
-		private System.Windows.Forms.Button _settingsButton;
-		private System.Windows.Forms.Button _backButton;
 		private System.Windows.Forms.Button _nextButton;
 		private System.Windows.Forms.Button _cancelButton;
 		private System.Windows.Forms.Label _countDownLabel;
@@ -52,22 +49,16 @@ namespace IXVEVO.CUE.DIA
 			InitializeComponent();
 
 			SetButtonStyle(_helpButton);
-			SetButtonStyle(_settingsButton);
-			SetButtonStyle(_backButton);
 			SetButtonStyle(_nextButton);
 			SetButtonStyle(_cancelButton);
 		}
 
 		public static Mode ButtonMode
 		{
-			get { return _mode; }
 			set
 			{
 				Log.Append("ButtonPanel", "ButtonMode = " + value);
-				_mode = value;
 				ButtonPanel p = _instance;
-				p._settingsButton.Visible = false;
-				p._backButton.Visible = false;
 				p._nextButton.Text = Res.StrNextButton;
 				p._cancelButton.Visible = true;
 				p._cancelButton.Enabled = true;
@@ -122,13 +113,6 @@ namespace IXVEVO.CUE.DIA
 		/// </summary>
 		public static void PushNext()
 		{
-			// Pages also push Next from the unloader's events, which come on its worker thread: the
-			// next page is then loaded on the window's thread.
-			if (_instance.InvokeRequired)
-			{
-				_instance.BeginInvoke(new MethodInvoker(PushNext));
-				return;
-			}
 			if (NextEvent != null)
 				NextEvent();
 		}
@@ -154,18 +138,6 @@ namespace IXVEVO.CUE.DIA
 		{
 			if (HelpEvent != null)
 				HelpEvent();
-		}
-
-		private void OnSettings(object sender, EventArgs e)
-		{
-			if (SettingsEvent != null)
-				SettingsEvent();
-		}
-
-		private void OnBack(object sender, EventArgs e)
-		{
-			if (BackEvent != null)
-				BackEvent();
 		}
 
 		private void OnNext(object sender, EventArgs e)
@@ -195,8 +167,6 @@ namespace IXVEVO.CUE.DIA
 		private void InitializeComponent()
 		{
 			this._helpButton = new System.Windows.Forms.Button();
-			this._settingsButton = new System.Windows.Forms.Button();
-			this._backButton = new System.Windows.Forms.Button();
 			this._nextButton = new System.Windows.Forms.Button();
 			this._cancelButton = new System.Windows.Forms.Button();
 			this._countDownLabel = new System.Windows.Forms.Label();
@@ -211,16 +181,6 @@ namespace IXVEVO.CUE.DIA
 			this._helpButton.Text = "Help";
 			this._helpButton.Click += new System.EventHandler(this.OnHelp);
 			// 
-			// _settingsButton
-			// 
-			this._settingsButton.Location = new System.Drawing.Point(100, 10);
-			this._settingsButton.Name = "_settingsButton";
-			this._settingsButton.Size = new System.Drawing.Size(80, 25);
-			this._settingsButton.TabIndex = 1;
-			this._settingsButton.Text = "Settings";
-			this._settingsButton.Visible = false;
-			this._settingsButton.Click += new System.EventHandler(this.OnSettings);
-			// 
 			// _countDownLabel
 			// 
 			this._countDownLabel.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
@@ -231,17 +191,6 @@ namespace IXVEVO.CUE.DIA
 			this._countDownLabel.TabIndex = 5;
 			this._countDownLabel.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			this._countDownLabel.Visible = false;
-			// 
-			// _backButton
-			// 
-			this._backButton.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
-			this._backButton.Location = new System.Drawing.Point(480, 10);
-			this._backButton.Name = "_backButton";
-			this._backButton.Size = new System.Drawing.Size(80, 25);
-			this._backButton.TabIndex = 2;
-			this._backButton.Text = "< Back";
-			this._backButton.Visible = false;
-			this._backButton.Click += new System.EventHandler(this.OnBack);
 			// 
 			// _nextButton
 			// 
@@ -266,9 +215,7 @@ namespace IXVEVO.CUE.DIA
 			// 
 			this.Controls.Add(this._cancelButton);
 			this.Controls.Add(this._nextButton);
-			this.Controls.Add(this._backButton);
 			this.Controls.Add(this._countDownLabel);
-			this.Controls.Add(this._settingsButton);
 			this.Controls.Add(this._helpButton);
 			this.Name = "ButtonPanel";
 			this.Size = new System.Drawing.Size(750, 45);

@@ -31,9 +31,13 @@ namespace IXVEVO.CUE.DIA
 			if (page == "Print")
 				_details = Unloader.Instance.Details;
 
-			// Cancel during the transfer skips every page up to the Summary.
+			// Cancel during the transfer skips every page up to the Summary: the Print page drops the
+			// order, and the Panorama and InstantShare pages hand on no intents.
 			if (DiaForm.Mode == DiaForm.FormMode.SKIP_TO_SUMMARY && page != "Summary" && page != "ImageZone")
 			{
+				if (page == "Print")
+					PrintCopiesList.Instance.Clear();
+				Intent.IntentsSkipped = true;
 				MoveOn();
 				return;
 			}
@@ -182,8 +186,6 @@ namespace IXVEVO.CUE.DIA
 			ResumeLayout(true);
 		}
 
-		// Print page: in print mode the copies order goes to the print program; a plain transfer
-		// prints the card's DPOF order. Cancel after the transfer drops the order unprinted.
 		/// <summary>
 		/// Set by the progress page. A non-interactive transfer leaves the card's print, share and
 		/// panorama marks to the user, as the summary then says.
@@ -193,6 +195,8 @@ namespace IXVEVO.CUE.DIA
 			get { return Options.GetOption(DeviceSelection.CurrentDevice, "Interactive", "true") == "true"; }
 		}
 
+		// Print page: in print mode the copies order goes to the print program; a plain transfer
+		// prints the card's DPOF order. Cancel after the transfer drops the order unprinted.
 		private void Print()
 		{
 			Log.Append("CenterPanel", "Print");

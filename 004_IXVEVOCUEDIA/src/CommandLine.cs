@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 
 using ZendaLin;
 
@@ -66,7 +67,9 @@ namespace IXVEVO.CUE.DIA
 	}
 
 	/// <summary>
-	/// Looks whether the command line asks for the share setup instead of the wizard.
+	/// Looks whether the command line asks for the share setup instead of the wizard. It is asked
+	/// before the message loop starts; RunShareMenuConfig ends that loop, so it runs once the loop is
+	/// idle.
 	/// </summary>
 	public class ConfigCheck
 	{
@@ -75,8 +78,14 @@ namespace IXVEVO.CUE.DIA
 			if (CommandLine.ShareConfig)
 			{
 				Log.Append("ConfigCheck", "share setup asked for");
-				DiaApplication.RunShareMenuConfig();
+				Application.Idle += new EventHandler(OnIdle);
 			}
+		}
+
+		private static void OnIdle(object sender, EventArgs e)
+		{
+			Application.Idle -= new EventHandler(OnIdle);
+			DiaApplication.RunShareMenuConfig();
 		}
 	}
 }

@@ -30,6 +30,12 @@ namespace IXVEVO.CUE.DIA
 		/// </summary>
 		public static bool ViewerLaunched = false;
 
+		/// <summary>
+		/// Set when Cancel during the transfer skipped the Panorama and InstantShare pages: the
+		/// card's intents were not handed on, so none is counted.
+		/// </summary>
+		public static bool IntentsSkipped = false;
+
 		private static Intent _instance;
 
 		private int _panoFails = 0;
@@ -64,7 +70,7 @@ namespace IXVEVO.CUE.DIA
 			get
 			{
 				string intents = Unloader.Instance.Intents;
-				if (intents == null || intents == "")
+				if (IntentsSkipped || intents == null || intents == "")
 					return 0;
 				return new EServiceRequester().Count(intents);
 			}
@@ -78,7 +84,7 @@ namespace IXVEVO.CUE.DIA
 			get
 			{
 				string intents = Unloader.Instance.Intents;
-				if (intents == null || intents == "")
+				if (IntentsSkipped || intents == null || intents == "")
 					return 0;
 				return new PanoramaRequester().Count(intents);
 			}

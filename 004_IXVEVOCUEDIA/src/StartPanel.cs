@@ -221,6 +221,8 @@ namespace IXVEVO.CUE.DIA
     {
       Log.Append("StartPanel", "OnInitDone - noninteractive - going right to unload");
       Options.SetOption("unload", "ProgressPanel", "Single");
+      SubfolderSelectionChanged(null, null);
+      _pathSelector.SaveRecentList();
       ButtonPanel.PushNext();
       return;
     }
@@ -257,6 +259,8 @@ namespace IXVEVO.CUE.DIA
 		if (_autostart)
 		{
 			Options.SetOption("unload", "ProgressPanel", "Single");
+			SubfolderSelectionChanged(null, null);
+			_pathSelector.SaveRecentList();
 			ButtonPanel.PushNext();
 		}
   }
@@ -393,6 +397,8 @@ namespace IXVEVO.CUE.DIA
       if (_transferButton.Enabled)
       {
 				Options.SetOption( "unload", "ProgressPanel", "Single");
+        SubfolderSelectionChanged(null, null);
+        _pathSelector.SaveRecentList();
 
         ButtonPanel.PushNext();
       }

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using System.Xml;
 
 using ZendaLin;
@@ -15,7 +16,9 @@ namespace IXVEVO.CUE.Unload
 	/// The transfer engine: connects to the current device, finds the files on its card, its DPOF
 	/// order and its intents, and copies the pictures (every file under DCIM) to the PC. The device
 	/// is its card folder (see DeviceSelection): DEVICE.XML says what the device is, the rest is
-	/// the card. Initialize and StartUnload return at once; their events come from a worker thread.
+	/// the card. Initialize and StartUnload return at once and work on a worker thread; their events
+	/// run on the thread that called them (the window's), as a COM engine's events reach the thread
+	/// that subscribed.
 	/// </summary>
 	public class Unloader
 	{
@@ -36,6 +39,8 @@ namespace IXVEVO.CUE.Unload
 		private static Unloader _instance;
 
 		private Thread _worker;
+		// a control of the thread that started the engine: it runs the events there
+		private Control _window;
 		private volatile bool _cancel;
 		private bool _initialized;
 		private string _card;
@@ -230,6 +235,8 @@ namespace IXVEVO.CUE.Unload
 		public void Initialize()
 		{
 			Log.Append("Unloader", "Initialize");
+			TakeCallerThread();
+			_cancel = false;
 			_deviceId = DeviceSelection.CurrentDevice;
 			_card = DeviceSelection.CardFolder(_deviceId);
 			// the device's name is known before connecting to it
@@ -250,6 +257,7 @@ namespace IXVEVO.CUE.Unload
 		public void StartUnload()
 		{
 			Log.Append("Unloader", "StartUnload");
+			TakeCallerThread();
 			string device = DeviceSelection.CurrentDevice;
 			_unloadDirectory = UnloadDirectory;
 			_subfolderIndex = Options.GetOption(device, "SubfolderIndex", "1");
@@ -310,9 +318,11 @@ namespace IXVEVO.CUE.Unload
 
 				Log.Append("Unloader", string.Format("Initialized {0}: {1} pictures", _device, _pictures.Count));
 				_initialized = true;
-				EventOccurred initDone = HandleInitDone;
-				if (initDone != null)
-					initDone();
+				Raise(HandleInitDone);
+			}
+			catch (ThreadAbortException)
+			{
+				// the program ends: no device error
 			}
 			catch (Exception e)
 			{
@@ -401,9 +411,11 @@ namespace IXVEVO.CUE.Unload
 				}
 				Log.Append("Unloader", string.Format("Transfer done: {0} files, {1} deleted, {2} protected",
 					_totalFiles, _filesDeleted, _filesWriteProtected));
-				EventOccurred done = HandleDone;
-				if (done != null)
-					done();
+				Raise(HandleDone);
+			}
+			catch (ThreadAbortException)
+			{
+				// the program ends: no transfer error
 			}
 			catch (Exception e)
 			{
@@ -475,23 +487,43 @@ namespace IXVEVO.CUE.Unload
 		{
 			Log.Append("Unloader", "Error: " + message);
 			_errorString = message;
-			EventOccurred error = HandleError;
-			if (error != null)
-				error();
+			Raise(HandleError);
 		}
 
 		private void RaiseStatus(string message, bool alert)
 		{
-			EventInitializing status = HandleStatus;
-			if (status != null)
-				status(message, alert);
+			Raise(HandleStatus, message, alert);
 		}
 
 		private void RaiseProgress()
 		{
-			EventOccurred progress = HandleProgress;
-			if (progress != null)
-				progress();
+			Raise(HandleProgress);
+		}
+
+		/// <summary>
+		/// The events run on the calling thread: a control made there hands them on.
+		/// </summary>
+		private void TakeCallerThread()
+		{
+			if (_window != null && !_window.InvokeRequired)
+				return;
+			_window = new Control();
+			_window.CreateControl();
+		}
+
+		/// <summary>
+		/// Runs the handlers on the thread that started the engine and waits for them, so that they
+		/// read the properties as they are now. A stopped engine no longer waits: the window's
+		/// thread may be the one that stops it.
+		/// </summary>
+		private void Raise(Delegate handler, params object[] args)
+		{
+			if (handler == null)
+				return;
+			IAsyncResult call = _window.BeginInvoke(handler, args);
+			while (!call.AsyncWaitHandle.WaitOne(100, false) && !_cancel)
+			{
+			}
 		}
 
 		private string ReadCardText(string cameraPath)
