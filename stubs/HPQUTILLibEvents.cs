@@ -39,28 +39,10 @@ namespace HPQUTILLib
       throw new NotImplementedException();
     }
 
-    public void RaiseOnEnableStart( bool bEnable )
-    {
-      foreach ( _IStatusEvents sink in _status.Sinks )
-        sink.OnEnableStart( bEnable );
-    }
-
-    public void RaiseOnStatusProperty( string strName, string strValue )
-    {
-      foreach ( _IStatusEvents sink in _status.Sinks )
-        sink.OnStatusProperty( strName, strValue );
-    }
-
     public void RaiseOnUnloadTask( int nStatus )
     {
       foreach ( _IStatusEvents sink in _status.Sinks )
         sink.OnUnloadTask( nStatus );
-    }
-
-    public void RaiseOnShareTask( int nStatus )
-    {
-      foreach ( _IStatusEvents sink in _status.Sinks )
-        sink.OnShareTask( nStatus );
     }
 
     public void RaiseOnPrintTask( int nStatus )

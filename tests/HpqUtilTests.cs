@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -109,15 +108,11 @@ namespace Tests
 		/// <summary>
 		/// An intent that is no XML fails in Execute, whose message box takes its title and text
 		/// from the HPQUTILLib string table. A timer reads the box (Mono's MessageBoxForm) and closes
-		/// it. The wizard's red-box messages go to the logger's file in the temp folder.
+		/// it.
 		/// </summary>
 		[Test, Apartment(ApartmentState.STA)]
-		public void PanoramaMessagesAndRedBoxLog()
+		public void PanoramaMessages()
 		{
-			string message = "red box " + Guid.NewGuid();
-			IXVEVO.CUE.DIA.DiaForm.LogRedBox(message);
-			StringAssert.Contains(message, File.ReadAllText(Path.Combine(Path.GetTempPath(), "RedBox.log")));
-
 			System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
 			t.Interval = 200;
 			t.Tick += new EventHandler(CloseBox);

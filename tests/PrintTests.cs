@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Threading;
-using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
 using ZendaLin;
@@ -43,9 +42,7 @@ namespace Tests
 			form.Dispose();
 			Shared.ResetEngine();
 			File.Delete(printLog);
-			foreach (string f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-				File.SetAttributes(f, FileAttributes.Normal);
-			Directory.Delete(dir, true);
+			Shared.DeleteCards(dir);
 		}
 
 		// Transfers a new sample card into dir/pictures with the given progress panel, as the Start
@@ -74,31 +71,18 @@ namespace Tests
 			return File.Exists(printLog) ? File.ReadAllText(printLog) : "";
 		}
 
-		static Control Find(Control parent, Type type, string text)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				if (type.IsInstanceOfType(c) && (text == null || c.Text == text))
-					return c;
-				Control found = Find(c, type, text);
-				if (found != null)
-					return found;
-			}
-			return null;
-		}
-
 		// The copies selection of the thumbnail of a picture.
 		static CopiesSelection Copies(CopiesGallery gallery, string cameraName)
 		{
 			foreach (PictureControl thumbnail in gallery.Controls)
 				if (FileNameMapping.CameraName(thumbnail.Path) == cameraName)
-					return (CopiesSelection)Find(thumbnail, typeof(CopiesSelection), null);
+					return (CopiesSelection)Shared.Find(thumbnail, typeof(CopiesSelection), null);
 			return null;
 		}
 
 		static void Click(Control parent, string text)
 		{
-			((Button)Find(parent, typeof(Button), text)).PerformClick();
+			((Button)Shared.Find(parent, typeof(Button), text)).PerformClick();
 		}
 
 		[Test]
@@ -106,7 +90,7 @@ namespace Tests
 		{
 			ProgressPrintPanel panel = Transfer("CopiesGallery");
 			Assert.IsTrue(ProgressPrintPanel.IsPrinting);
-			CopiesGallery gallery = (CopiesGallery)Find(panel, typeof(CopiesGallery), null);
+			CopiesGallery gallery = (CopiesGallery)Shared.Find(panel, typeof(CopiesGallery), null);
 			PrintControls controls = gallery.printControls;
 			Assert.AreEqual(5, gallery.Count);
 			// The DPOF order's counts, the default for the others.
@@ -114,7 +98,7 @@ namespace Tests
 			Assert.AreEqual(1, Copies(gallery, "IMG_0101.JPG").NumCopies);
 			Assert.AreEqual(1, Copies(gallery, "IMG_0003.JPG").NumCopies);
 			Assert.AreEqual(6, PrintCopiesList.TotalPrints);
-			Assert.IsNotNull(Find(controls, typeof(Label), "6 prints"));
+			Assert.IsNotNull(Shared.Find(controls, typeof(Label), "6 prints"));
 
 			// Clear All, also when the default is zero already; then minus and plus.
 			Click(controls, "Clear All");
@@ -124,7 +108,7 @@ namespace Tests
 			Click(first, "+");
 			Click(controls, "Clear All");
 			Assert.AreEqual(0, first.NumCopies);
-			Assert.IsFalse(Find(first, typeof(Button), "-").Enabled, "no fewer than none");
+			Assert.IsFalse(Shared.Find(first, typeof(Button), "-").Enabled, "no fewer than none");
 			Click(first, "+");
 			Click(first, "+");
 			Click(first, "+");
@@ -135,8 +119,8 @@ namespace Tests
 			Click(controls, "+");
 			Assert.AreEqual(10, PrintCopiesList.TotalPrints);
 			Click(first, "+");
-			Assert.IsNotNull(Find(controls, typeof(Label), "5 pictures selected"));
-			Assert.IsNotNull(Find(controls, typeof(Label), "11 prints"));
+			Assert.IsNotNull(Shared.Find(controls, typeof(Label), "5 pictures selected"));
+			Assert.IsNotNull(Shared.Find(controls, typeof(Label), "11 prints"));
 
 			string order = PrintPage();
 			StringAssert.Contains("IMG_0001.JPG: 3", order);
@@ -159,8 +143,6 @@ namespace Tests
 			Transfer("Single");
 			Assert.IsFalse(ProgressPrintPanel.IsPrinting);
 			Assert.AreEqual(3, Intent.Instance.PrintCount);
-			// ImageMapFile keeps the first map it is given for the whole process.
-			typeof(VeltaTro.ImageMapFile).GetField("map", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			string order = PrintPage();
 			StringAssert.Contains(Path.Combine(Path.Combine(dir, "pictures"), "IMG_0001.JPG") + ": 2", order);
 			StringAssert.Contains("2 pictures, 3 prints", order);

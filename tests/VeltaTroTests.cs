@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Xml;
 using Microsoft.Win32;
@@ -32,8 +31,7 @@ namespace Tests
 			Stubs.setup.Run(new string[0]);
 			foreach (string program in new string[] { "hpqprntw", "hpqisiex", "hpqiscfg", "hpqvpswp", "stitcher" })
 				File.Delete(Path.GetTempPath() + program + ".log");
-			// ImageMapFile keeps the first map of the process and MpvWriter every remembered file.
-			typeof(ImageMapFile).GetField("map", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			// MpvWriter keeps every remembered file for the process.
 			MpvWriter.GetPanoFiles().Clear();
 			cwd = Environment.CurrentDirectory;
 		}

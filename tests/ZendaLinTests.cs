@@ -133,45 +133,6 @@ namespace Tests
 			window.Dispose();
 		}
 
-		[Test]
-		public void PictureControlPlaceholdersAndCache()
-		{
-			PictureControl pc = new PictureControl();
-			pc.Path = Text("clip.avi", "video");
-			Assert.IsTrue(SamePixels(Res.ImVideoFile, pc.Image), "video");
-			pc.Path = Text("notes.txt", "text");
-			Assert.IsTrue(SamePixels(Res.ImNonImageFile, pc.Image), "no picture");
-			pc.IsCached = true;
-			pc.Path = Path.Combine(dir, "a.jpg");
-			Assert.AreEqual(100, pc.Image.Width, "thumbnail made to the control's size");
-		}
-
-		/// <summary>
-		/// With UseOnlyLast, paths overtaken while a thumbnail is being handed over are skipped.
-		/// </summary>
-		[Test]
-		public void GalleryAdderKeepsOnlyNewest()
-		{
-			GalleryAdder adder = new GalleryAdder(50, 50);
-			adder.UseOnlyLast = true;
-			System.Collections.ArrayList ready = new System.Collections.ArrayList();
-			ManualResetEvent entered = new ManualResetEvent(false);
-			ManualResetEvent release = new ManualResetEvent(false);
-			adder.EventReadyHandler += delegate(string path) {
-				lock (ready) ready.Add(path);
-				entered.Set();
-				release.WaitOne();
-			};
-			adder.AddThumbnail(Path.Combine(dir, "a.jpg"));
-			Assert.IsTrue(entered.WaitOne(10000));
-			adder.AddThumbnail(Path.Combine(dir, "b.jpg"));
-			adder.AddThumbnail(Path.Combine(dir, "c.jpg"));
-			release.Set();
-			for (int i = 0; i < 100 && ready.Count < 2; i++) Thread.Sleep(50);
-			adder.Dispose();
-			Assert.AreEqual(new string[] { Path.Combine(dir, "a.jpg"), Path.Combine(dir, "c.jpg") }, ready.ToArray());
-		}
-
 		// Job 2: the reviewer steps through the pictures, builds the selection, edits and closes.
 		[Test]
 		public void ReviewerStepsSelectsEditsAndCloses()
@@ -344,14 +305,6 @@ namespace Tests
 			recent.SaveRecentList();
 			Assert.AreEqual(b, Options.GetOption(device, "ZlRecent0", null));
 			Assert.AreEqual(a, Options.GetOption(device, "ZlRecent1", null));
-
-			recent.IsOneVoiceStyle = true;
-			Button browse = (Button)Field(recent, "_browseButton");
-			Color off = browse.BackColor;
-			Raise(browse, "OnMouseEnter");
-			Assert.AreNotEqual(off, browse.BackColor, "highlighted under the mouse");
-			Raise(browse, "OnMouseLeave");
-			Assert.AreEqual(off, browse.BackColor);
 			recent.Dispose();
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using ZendaLin;
 
@@ -8,7 +7,7 @@ namespace ZendaLinExample
 	/// <summary>
 	/// Opens ZendaLin's windows on a folder of pictures:
 	///   ZendaLinExample.exe folder [gallery|reviewer|slideshow]
-	/// Without a window name, a small launcher offers all three.
+	/// Without a window name, the gallery opens.
 	///   ZendaLinExample.exe --close
 	/// signals the running example (same temp folder) to close.
 	/// </summary>
@@ -34,14 +33,12 @@ namespace ZendaLinExample
 			Signal.ListenForEvent();
 			folder = System.IO.Path.GetFullPath(args[0]);
 			string window = args.Length > 1 ? args[1].ToLower() : "";
-			if (window == "gallery")
-				mainForm = Gallery();
-			else if (window == "reviewer")
+			if (window == "reviewer")
 				mainForm = Reviewer();
 			else if (window == "slideshow")
 				mainForm = SlideShow();
 			else
-				mainForm = Launcher();
+				mainForm = Gallery();
 			Application.Run(mainForm);
 			if (mainForm is ReviewerWindow)
 				foreach (string file in ((ReviewerWindow)mainForm).SelectionList.Photos)
@@ -90,41 +87,6 @@ namespace ZendaLinExample
 		static Form SlideShow()
 		{
 			return new SlideShowForm(Pictures(), 2, false);
-		}
-
-		static Form Launcher()
-		{
-			Form form = new Form();
-			form.Text = "ZendaLin example - " + folder;
-			form.ClientSize = new Size(330, 48);
-			AddButton(form, "Gallery", 8, new EventHandler(OnGallery));
-			AddButton(form, "Reviewer", 116, new EventHandler(OnReviewer));
-			AddButton(form, "Slide show", 224, new EventHandler(OnSlideShow));
-			return form;
-		}
-
-		static void OnGallery(object sender, EventArgs e)
-		{
-			Gallery().Show();
-		}
-
-		static void OnReviewer(object sender, EventArgs e)
-		{
-			Reviewer().Show();
-		}
-
-		static void OnSlideShow(object sender, EventArgs e)
-		{
-			SlideShow().Show();
-		}
-
-		static void AddButton(Form form, string text, int left, EventHandler click)
-		{
-			Button b = new Button();
-			b.Text = text;
-			b.SetBounds(left, 12, 100, 24);
-			b.Click += click;
-			form.Controls.Add(b);
 		}
 	}
 }

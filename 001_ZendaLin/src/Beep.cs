@@ -4,8 +4,8 @@ using System.Runtime.InteropServices;
 namespace ZendaLin
 {
 	/// <summary>
-	/// Plays a system sound. Where the Windows sound call is missing, the console bell rings
-	/// instead.
+	/// Plays a system sound. Where the Windows sound call is missing, it logs that and returns
+	/// false.
 	/// </summary>
 	public class Beep
 	{
@@ -26,13 +26,6 @@ namespace ZendaLin
 			catch (Exception e)
 			{
 				Log.Append("Beep", "MessageBeep (" + type + "): " + e.Message);
-				try
-				{
-					Console.Beep();
-				}
-				catch (Exception)
-				{
-				}
 				return false;
 			}
 		}

@@ -33,7 +33,6 @@ namespace ZendaLin
 		/// </summary>
 		public bool UseOnlyLast
 		{
-			get { return useOnlyLast; }
 			set { useOnlyLast = value; }
 		}
 

@@ -9,8 +9,7 @@ namespace ZendaLin
 	/// </summary>
 	public enum MediaType
 	{
-		Picture,
-		Video
+		Picture
 	}
 
 	/// <summary>
@@ -37,10 +36,9 @@ namespace ZendaLin
 			Log.Append("PhotoImageList", "ListMediaFiles (" + dir + ", " + type + ", " + recursive + ")");
 			ArrayList files = recursive ? Lister.ListRecursiveFiles(dir) : Lister.ListFiles(dir);
 			files.Sort();
-			string[] suffixes = (type == MediaType.Video) ? VideoSuffixes : PictureSuffixes;
 			foreach (string file in files)
 			{
-				if (HasSuffix(file, suffixes))
+				if (HasSuffix(file, PictureSuffixes))
 					photos.Add(file);
 			}
 		}

@@ -31,7 +31,6 @@ namespace IXVEVO.CUE.DIA
 		/// </summary>
 		public bool AllowSelection
 		{
-			get { return _allowSelection; }
 			set { _allowSelection = value; }
 		}
 

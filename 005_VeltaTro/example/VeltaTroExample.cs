@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
 using VeltaTro;
@@ -12,16 +10,23 @@ namespace VeltaTroExample
 	/// Example of the VeltaTro library: copies the pictures of a camera card (DCIM/.../*.JPG, with
 	/// the print order MISC/AUTPRINT.MRK) into the temp folder as the transfer engine would, then
 	/// checks their dates, prints the order, stitches them into a panorama, shares them, writes an
-	/// MPV manifest and shows them in the viewer. Without a card folder it makes a small one.
-	/// Run "Stubs.exe setup" first so the requesters find the outside programs.
+	/// MPV manifest and shows them in the viewer:
+	///   VeltaTroExample.exe card folder
+	/// Run "Stubs.exe setup" first so the requesters find the outside programs, and make a card
+	/// with "Stubs.exe makecard".
 	/// </summary>
 	public class Example
 	{
 		[STAThread]
 		public static int Main(string[] args)
 		{
+			if (args.Length < 1)
+			{
+				Console.Error.WriteLine("usage: VeltaTroExample.exe card folder");
+				return 2;
+			}
 			string work = Path.Combine(Path.GetTempPath(), "VeltaTroExample");
-			string card = args.Length > 0 ? args[0] : MakeCard(Path.Combine(work, "card"));
+			string card = args[0];
 			string pictures = Path.Combine(work, "pictures");
 			Directory.CreateDirectory(pictures);
 
@@ -82,35 +87,6 @@ namespace VeltaTroExample
 
 			new GalleryLauncher().LaunchGallery(details.ToString());
 			return 0;
-		}
-
-		/// <summary>
-		/// Makes a card with three pictures, dated a day apart, and an order for two prints of the
-		/// first and one of the last.
-		/// </summary>
-		private static string MakeCard(string card)
-		{
-			string dcim = Path.Combine(Path.Combine(card, "DCIM"), "100DEMO");
-			Directory.CreateDirectory(dcim);
-			Directory.CreateDirectory(Path.Combine(card, "MISC"));
-			Color[] colors = new Color[] { Color.SteelBlue, Color.SeaGreen, Color.Goldenrod };
-			for (int i = 0; i < colors.Length; i++)
-			{
-				string file = Path.Combine(dcim, "IMG_000" + (i + 1) + ".JPG");
-				Bitmap picture = new Bitmap(160, 120);
-				Graphics g = Graphics.FromImage(picture);
-				g.Clear(colors[i]);
-				g.DrawString("IMG_000" + (i + 1), SystemFonts.DefaultFont, Brushes.White, 10, 10);
-				g.Dispose();
-				picture.Save(file, ImageFormat.Jpeg);
-				picture.Dispose();
-				File.SetLastWriteTime(file, DateTime.Now.AddDays(i - 3));
-			}
-			File.WriteAllText(Path.Combine(Path.Combine(card, "MISC"), "AUTPRINT.MRK"),
-				"[HDR]\r\nGEN REV = 01.10\r\n" +
-				"[JOB]\r\nPRT PID = 001\r\nPRT TYP = STD\r\nPRT QTY = 002\r\nIMG FMT = EXIF2 -J\r\n<IMG SRC = \"../DCIM/100DEMO/IMG_0001.JPG\">\r\n" +
-				"[JOB]\r\nPRT PID = 002\r\nPRT TYP = STD\r\nPRT QTY = 001\r\nIMG FMT = EXIF2 -J\r\n<IMG SRC = \"../DCIM/100DEMO/IMG_0003.JPG\">\r\n");
-			return card;
 		}
 	}
 }

@@ -225,8 +225,6 @@ namespace VeltaTro
 			if (obj == null || GetType() != obj.GetType())
 				return false;
 			Photo p = (Photo)obj;
-			// PhotoSizeList is compared with ==, which here is reference equality unless that
-			// collection overloads it.
 			return Path == p.Path && PhotoSizeList == p.PhotoSizeList;
 		}
 		public static bool operator ==(Photo x, Photo y)
