@@ -76,13 +76,7 @@ namespace Tests
 		void Connect()
 		{
 			Unloader.Instance.Initialize();
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!Unloader.Instance.IsInitialized && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			Assert.IsTrue(Unloader.Instance.IsInitialized, "connected");
+			Assert.IsTrue(Shared.Until(delegate { return Unloader.Instance.IsInitialized; }, 10), "connected");
 		}
 
 		// The Progress page until the transfer is over, then the Print page (which takes the details).

@@ -52,16 +52,29 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// Waits up to 10 s for the engine's worker thread to end, handling meanwhile the window's
-		/// events, which the engine raises on this thread.
+		/// Handles the window's events, where the engine raises its own, with pauses until done
+		/// holds or the seconds have passed; false when it never held.
+		/// </summary>
+		public static bool Until(Func<bool> done, double seconds)
+		{
+			DateTime end = DateTime.Now.AddSeconds(seconds);
+			while (!done())
+			{
+				if (DateTime.Now > end)
+					return false;
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Waits up to 10 s for the engine's worker thread to end.
 		/// </summary>
 		public static bool EngineDone()
 		{
 			Thread worker = (Thread)typeof(Unloader).GetField("_worker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Unloader.Instance);
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (worker != null && !worker.Join(20) && DateTime.Now < end)
-				Application.DoEvents();
-			return worker == null || !worker.IsAlive;
+			return worker == null || Until(delegate { return !worker.IsAlive; }, 10);
 		}
 
 		/// <summary>
@@ -75,13 +88,7 @@ namespace Tests
 			panel.Dock = DockStyle.Fill;
 			form.Controls.Add(panel);
 			panel.Initialize();
-			DateTime end = DateTime.Now.AddSeconds(30);
-			while (!ProgressViewPanel.stopped && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			Assert.IsTrue(ProgressViewPanel.stopped, "transfer done");
+			Assert.IsTrue(Until(delegate { return ProgressViewPanel.stopped; }, 30), "transfer done");
 			return panel;
 		}
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Threading;
-using System.Windows.Forms;
 using System.Xml;
 using NUnit.Framework;
 using ZendaLin;
@@ -61,17 +60,10 @@ namespace Tests
 		void OnDone() { events.Add("done"); finished.Set(); }
 		void OnError() { events.Add("error " + unloader.ErrorString); finished.Set(); }
 
-		// Handles this thread's window events, where the engine raises its own, until it signals.
+		// Until the engine signals that it is done.
 		bool Finished()
 		{
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!finished.WaitOne(20))
-			{
-				if (DateTime.Now > end)
-					return false;
-				Application.DoEvents();
-			}
-			return true;
+			return Shared.Until(delegate { return finished.WaitOne(0); }, 10);
 		}
 
 		void Initialize()

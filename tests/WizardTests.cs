@@ -96,13 +96,7 @@ namespace Tests
 		// Lets the wizard work until the page shows, false when it does not within the time.
 		bool WaitFor(string panel, int seconds)
 		{
-			DateTime end = DateTime.Now.AddSeconds(seconds);
-			while (Center.GetPanelType() != panel && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return Center.GetPanelType() == panel;
+			return Shared.Until(delegate { return Center.GetPanelType() == panel; }, seconds);
 		}
 
 		// The Start page once it has connected to the card.
@@ -110,12 +104,7 @@ namespace Tests
 		{
 			Start();
 			Assert.IsTrue(WaitFor("StartPanel", 5), "start page");
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!Text("_toTransfer").EndsWith(" to transfer.") && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
+			Shared.Until(delegate { return Text("_toTransfer").EndsWith(" to transfer."); }, 10);
 		}
 
 		// No destination saved for the device: the Start page shows the user's pictures folder,
@@ -214,15 +203,9 @@ namespace Tests
 			Connected();
 			string log = tmp + "HpqLog.log", started = "DiaSettingsForm: Main: device = " + device;
 			((Button)Find(form, "_buttonChange")).PerformClick();
-			DateTime end = DateTime.Now.AddSeconds(20);
-			while (!File.ReadAllText(log).Contains(started) && DateTime.Now < end)
-				Thread.Sleep(100);
+			Shared.Until(delegate { return File.ReadAllText(log).Contains(started); }, 20);
 			Process.Start("pkill", "-f HpqDIAS.exe").WaitForExit();
-			while (DiaForm._settingsOpen && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
+			Shared.Until(delegate { return !DiaForm._settingsOpen; }, 20);
 			StringAssert.Contains(started, File.ReadAllText(log));
 		}
 

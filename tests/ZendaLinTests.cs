@@ -170,10 +170,7 @@ namespace Tests
 			answerer = new Answerer(DialogResult.OK);
 			edit.PerformClick();
 			Assert.IsFalse(next.Enabled, "navigation waits for the editor");
-			bool back = false;
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!back && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); back = edit.Enabled; }
-			Assert.IsTrue(back, "buttons given back after the editor ends");
+			Assert.IsTrue(Shared.Until(delegate { return edit.Enabled; }, 10), "buttons given back after the editor ends");
 			Assert.AreEqual(list[0], File.ReadAllText(record).Trim());
 
 			int allDone = 0;
@@ -472,10 +469,7 @@ namespace Tests
 			TitleTextForm title = new TitleTextForm("Transfer");
 			title.Show();
 			Assert.IsNotNull(title.Region, "shaped");
-			bool closed = false;
-			DateTime end = DateTime.Now.AddSeconds(10);
-			while (!closed && DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); closed = title.IsDisposed; }
-			Assert.IsTrue(closed);
+			Assert.IsTrue(Shared.Until(delegate { return title.IsDisposed; }, 10));
 		}
 	}
 }
