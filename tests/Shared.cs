@@ -69,6 +69,15 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// The text of a log, read so that the program's threads can go on writing to it meanwhile.
+		/// </summary>
+		public static string ReadLog(string path)
+		{
+			using (StreamReader r = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+				return r.ReadToEnd();
+		}
+
+		/// <summary>
 		/// Waits up to 10 s for the engine's worker thread to end.
 		/// </summary>
 		public static bool EngineDone()

@@ -201,12 +201,14 @@ namespace Tests
 			// The settings program beside the wizard, named as the wizard names it.
 			Options.SetOption("unload", "SettingsPath", Path.GetDirectoryName(typeof(DiaForm).Assembly.Location) + @"\HpqDIAS.exe");
 			Connected();
-			string log = tmp + "HpqLog.log", started = "DiaSettingsForm: Main: device = " + device;
+			string log = tmp + "HpqLog.log";
+			int from = Shared.ReadLog(log).Length;
 			((Button)Find(form, "_buttonChange")).PerformClick();
-			Shared.Until(delegate { return File.ReadAllText(log).Contains(started); }, 20);
-			Process.Start("pkill", "-f HpqDIAS.exe").WaitForExit();
-			Shared.Until(delegate { return !DiaForm._settingsOpen; }, 20);
-			StringAssert.Contains(started, File.ReadAllText(log));
+			bool started = Shared.Until(delegate { return Shared.ReadLog(log).Substring(from).Contains("DiaSettingsForm: Main: device = " + device); }, 20);
+			// Only the settings program that this test started, then the page takes up the settings.
+			Process.Start("pkill", "-P " + Process.GetCurrentProcess().Id + " -f HpqDIAS.exe").WaitForExit();
+			Shared.Until(delegate { return Shared.ReadLog(log).Substring(from).Contains("StartPanel: UpdateSettings"); }, 20);
+			Assert.IsTrue(started, "the settings program started for the device");
 		}
 
 		[Test]

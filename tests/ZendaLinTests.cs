@@ -269,7 +269,7 @@ namespace Tests
 
 			Log.Append("ZendaLinTests", "logged " + dir);
 			OnDemandInstall.CreateObject("HpqLog").Log("ZendaLinTests", "direct " + dir);
-			string log = File.ReadAllText(Path.Combine(Path.GetTempPath(), "HpqLog.log"));
+			string log = Shared.ReadLog(Path.Combine(Path.GetTempPath(), "HpqLog.log"));
 			StringAssert.Contains("ZendaLinTests: logged " + dir, log);
 			StringAssert.Contains("ZendaLinTests: direct " + dir, log);
 
