@@ -51,6 +51,8 @@ namespace Tests
 			_IStatusEvents_Event p = (_IStatusEvents_Event)Provider("_IStatusEvents_EventProvider");
 			_IStatusEvents_OnTaskNameEventHandler name = new _IStatusEvents_OnTaskNameEventHandler(OnTaskName);
 			_IStatusEvents_OnUnloadTaskEventHandler unload = new _IStatusEvents_OnUnloadTaskEventHandler(OnUnloadTask);
+			// Removing a handler before any was added changes nothing.
+			p.remove_OnTaskName(name);
 			p.add_OnTaskName(name);
 			p.add_OnUnloadTask(unload);
 			RaiseStatus();
@@ -84,6 +86,7 @@ namespace Tests
 		{
 			_IUiConnectionEvents_Event p = (_IUiConnectionEvents_Event)Provider("_IUiConnectionEvents_EventProvider");
 			_IUiConnectionEvents_MessageEventEventHandler h = new _IUiConnectionEvents_MessageEventEventHandler(OnMessage);
+			p.remove_MessageEvent(h);
 			p.add_MessageEvent(h);
 			p.add_MessageEvent(h);
 			source.RaiseMessageEvent(1, "x");

@@ -163,6 +163,11 @@ namespace Tests
 			((ComboBox)Find(form, "_subFolder")).SelectedIndex = 0;
 			form.AcceptButton.PerformClick();
 			Assert.AreEqual(DateTime.Today.ToLongDateString(), Opt(device, "UnloadSubdirectory"));
+
+			// A stored subfolder name leaves the stored date choice as it is.
+			Options.SetOption(device, "RecentSubdirectory", "Trip");
+			OpenFor(device).AcceptButton.PerformClick();
+			Assert.AreEqual(DateTime.Today.ToLongDateString(), Opt(device, "UnloadSubdirectory"));
 		}
 
 		[Test]

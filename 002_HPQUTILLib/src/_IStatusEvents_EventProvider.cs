@@ -82,7 +82,7 @@ namespace HPQUTILLib
             try
             {
                 // Read before RemoveAt, so it still counts the helper about to be removed.
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers != null ? m_aEventSinkHelpers.Count : 0;
                 int i = 0;
                 if (0 < count)
                 {
@@ -160,7 +160,7 @@ namespace HPQUTILLib
 
             try
             {
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers != null ? m_aEventSinkHelpers.Count : 0;
                 int i = 0;
                 if (0 < count)
                 {
@@ -229,7 +229,7 @@ namespace HPQUTILLib
 
             try
             {
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers != null ? m_aEventSinkHelpers.Count : 0;
                 int i = 0;
                 if (0 < count)
                 {
@@ -298,7 +298,7 @@ namespace HPQUTILLib
 
             try
             {
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers != null ? m_aEventSinkHelpers.Count : 0;
                 int i = 0;
                 if (0 < count)
                 {
@@ -367,7 +367,7 @@ namespace HPQUTILLib
 
             try
             {
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers != null ? m_aEventSinkHelpers.Count : 0;
                 int i = 0;
                 if (0 < count)
                 {
@@ -436,7 +436,7 @@ namespace HPQUTILLib
 
             try
             {
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers != null ? m_aEventSinkHelpers.Count : 0;
                 int i = 0;
                 if (0 < count)
                 {

@@ -64,7 +64,7 @@ namespace HPQUTILLib
 
             try
             {
-                int count = m_aEventSinkHelpers.Count;
+                int count = m_aEventSinkHelpers != null ? m_aEventSinkHelpers.Count : 0;
                 int i = 0;
                 if (0 < count)
                 {

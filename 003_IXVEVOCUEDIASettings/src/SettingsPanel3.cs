@@ -85,11 +85,12 @@ namespace IXVEVO.CUE.DIASettings
             // The default index 1 selects the month-taken entry. A stored value that is not
             // numeric, or outside 0 to 3, throws.
             int selectedIndex = int.Parse(Options.GetOption(DiaSettingsForm._deviceID, "SubfolderIndex", "1"));
-            _subFolder.SelectedIndex = selectedIndex;
             _subfolderText = Options.GetOption(DiaSettingsForm._deviceID, "RecentSubdirectory", "");
             // Setting Text raises OnSubfolderTextChanged, which writes RecentSubdirectory back and
-            // copies the name into _customSubfolderText.
+            // copies the name into _customSubfolderText; the choice, selected after it, then sets
+            // the date string there for the current-date choice.
             _subfolderName.Text = _subfolderText;
+            _subFolder.SelectedIndex = selectedIndex;
 
             _newNameField.Text = Options.GetOption(DiaSettingsForm._deviceID, "RenameBase", "");
             // The stored counter must lie within the control's 0 to 999 range, or setting Value
