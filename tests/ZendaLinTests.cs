@@ -77,7 +77,7 @@ namespace Tests
 		/// </summary>
 		class Answerer
 		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			public System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			DialogResult answer;
 			System.Collections.ArrayList before = new System.Collections.ArrayList(Application.OpenForms);
 			public string Answered;
@@ -117,6 +117,7 @@ namespace Tests
 		{
 			string broken = Text("broken.jpg", "no picture");
 			Text("notes.txt", "text");
+			new GalleryWindow(false).Dispose(); // a closed window toggles no more clicks
 			GalleryWindow window = new GalleryWindow(false);
 			GallerySelector gallery = (GallerySelector)window.Controls[0];
 			gallery.OpenDirectory(dir);
@@ -179,9 +180,15 @@ namespace Tests
 			next.PerformClick();
 			next.PerformClick();
 			Assert.AreEqual(1, allDone, "Next past the last reports all done");
+			((CheckBox)Field(panel, "selectedCheckBox")).Checked = false;
+			Assert.IsFalse(window.SelectionList.Find(list[2]), "still on the last picture");
 			ReviewerWindow.AllDoneSelectingHandler = null;
 			((Button)Field(panel, "doneButton")).PerformClick();
 			Assert.IsTrue(window.IsDisposed);
+			ReviewerWindow other = new ReviewerWindow();
+			other.Photos = list;
+			Assert.AreEqual(list[2], picture.Path, "a closed window hears no other reviewer");
+			other.Dispose();
 		}
 
 		// Job 3: the slide show closes itself after the last picture, or loops until clicked.
@@ -215,6 +222,24 @@ namespace Tests
 			Assert.IsTrue(show.IsDisposed);
 			// A picture the show had posted before the click is shown while the files are there.
 			for (int i = 0; i < 10; i++) { Application.DoEvents(); Thread.Sleep(20); }
+
+			// A looping show whose pictures all fail tries each once a pass (ends the retries at 3 boxes).
+			list = new PhotoImageList();
+			list.Add(Text("bad.jpg", "no picture"));
+			show = new SlideShowForm(list, 60, true);
+			int boxes = 0;
+			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+			answer.Interval = 100;
+			answer.Tick += delegate {
+				foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
+					if (f.Modal) { boxes++; f.DialogResult = DialogResult.OK; }
+				if (boxes >= 3) show.GetType().GetField("loopUntilClicked", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(show, false);
+			};
+			answer.Start();
+			Shared.Until(delegate { return boxes >= 3; }, 1.5);
+			answer.Stop();
+			Assert.AreEqual(1, boxes);
+			show.Dispose();
 		}
 
 		// Job 4: scale and cache; a broken file gets a readable placeholder thumbnail.
@@ -302,6 +327,18 @@ namespace Tests
 			recent.SaveRecentList();
 			Assert.AreEqual(b, Options.GetOption(device, "ZlRecent0", null));
 			Assert.AreEqual(a, Options.GetOption(device, "ZlRecent1", null));
+
+			// In file mode a typed file that exists is taken.
+			recent.IsDir = false;
+			recent.AllowTyping = true;
+			ComboBox box = (ComboBox)Field(recent, "_pathSelect");
+			box.Text = Path.Combine(dir, "a.jpg");
+			System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+			Answerer answerer = new Answerer(DialogResult.OK);
+			typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { e });
+			answerer.timer.Stop();
+			Assert.IsFalse(e.Cancel);
+			Assert.AreEqual(box.Text, recent.GetPath());
 			recent.Dispose();
 		}
 
@@ -396,6 +433,25 @@ namespace Tests
 			for (int i = 0; i < 100 && !closeSignalled; i++) Thread.Sleep(50);
 			Assert.IsTrue(closeSignalled);
 			File.Delete(Path.Combine(Path.GetTempPath(), Signal.closeSignal + ".signal"));
+		}
+
+		// The polling fallback calls on a background thread, which keeps no process alive.
+		[Test]
+		public void SignalPollingRunsInBackground()
+		{
+			string file = Path.Combine(Path.GetTempPath(), Signal.closeSignal + ".signal");
+			bool polled = false, foreground = false;
+			Signal.AppSignal handler = delegate {
+				if (File.Exists(file)) return;
+				foreground |= !Thread.CurrentThread.IsBackground;
+				polled = true;
+			};
+			Signal.CloseApplicationHandler += handler;
+			typeof(Signal).GetMethod("ListenOnWindows2K", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			Signal.SendCloseApplication();
+			for (int i = 0; i < 100 && !polled; i++) Thread.Sleep(50);
+			Signal.CloseApplicationHandler -= handler;
+			Assert.IsTrue(polled && !foreground);
 		}
 
 		/// <summary>

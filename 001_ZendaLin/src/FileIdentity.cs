@@ -116,11 +116,12 @@ namespace ZendaLin
 
     private int  FileHash(string file){
       int   length=0;
-      FileStream fs=new FileStream(file,FileMode.Open,FileAccess.Read,FileShare.Read);
-      long len=fs.Length;
-      byte[] bits=new Byte[len];
-      fs.Read(bits,0,(int)len);
-      fs.Close();
+      byte[] bits;
+      using(FileStream fs=new FileStream(file,FileMode.Open,FileAccess.Read,FileShare.Read)){
+        long len=fs.Length;
+        bits=new Byte[len];
+        fs.Read(bits,0,(int)len);
+      }
       // Plain byte sum: bytes 1, 2, 3 give 6, and any reordering of the same bytes gives the same
       // value.
       foreach(byte b in bits)

@@ -47,9 +47,9 @@ namespace ZendaLin
     }
 
     public bool IsPlayListSave{
-      // Setting save clears open, but IsPlayListOpen does not clear save. The browse button checks
-      // open before save.
-      set{playListSave=value; playListOpen=!value;}
+      // Setting save on clears open, but IsPlayListOpen does not clear save. The browse button
+      // checks open before save.
+      set{playListSave=value; if(value) playListOpen=false;}
     }
 
     public FilePathPrompt() {

@@ -14,14 +14,14 @@ namespace ZendaLin
     /// </summary>
     public static string ReadKeyValue(string key) {
       StringBuffer.Append("WriteKeyValue");
-      RegistryKey rk=Registry.ClassesRoot.CreateSubKey(key);
-      return rk.GetValue("").ToString();
+      using(RegistryKey rk=Registry.ClassesRoot.CreateSubKey(key))
+        return rk.GetValue("").ToString();
     }
 
     public static void WriteKeyValue(string key, string value) {
       StringBuffer.Append("WriteKeyValue");
-      RegistryKey rk=Registry.ClassesRoot.CreateSubKey(key);
-      rk.SetValue("",value);
+      using(RegistryKey rk=Registry.ClassesRoot.CreateSubKey(key))
+        rk.SetValue("",value);
     }
 
     public static void CreateAssociation(string suffix,string program,string path){

@@ -37,7 +37,7 @@ namespace ZendaLin {
 
 		/// <summary>
 		/// Only this constructor subscribes OnSelected to the static selection event. The
-		/// parameterless one used by NUnit does not.
+		/// parameterless one used by NUnit does not. Dispose unsubscribes it.
 		/// </summary>
 		public GalleryWindow (bool automation) {
 			InitializeComponent();
@@ -77,6 +77,7 @@ namespace ZendaLin {
 				// canceling is set before Abort so that the abort exception raised inside
 				// AutoThread does not show the error box.
 				canceling = true;
+				GallerySelector.SelectionHandler -= new GallerySelector.Selection(OnSelected);
 				if (autoThread != null && autoThread.IsAlive)
 					autoThread.Abort();
 				if(components != null)
@@ -157,7 +158,7 @@ namespace ZendaLin {
 		public void Automate () {
 			// The invokers are assigned before the thread starts because the thread reads them.
 			adder = new System.Windows.Forms.MethodInvoker (AddThumbnails);
-			closer = new System.Windows.Forms.MethodInvoker(Close);
+			closer = new System.Windows.Forms.MethodInvoker(CloseGallery);
 			autoThread = new Thread(new ThreadStart(AutoThread));
 			autoThread.Start();
 		}

@@ -26,6 +26,7 @@ namespace ZendaLin {
 				catch (Exception) 
 				{
 					MessageBox.Show("Could not create Log COM object.  The HpqLog.DLL may not be registered.");
+					loggingEnabled = false;	// Append then logs nothing until the exit
 					Application.Exit();	// no biggie - just go ahead and exit
 				}
 			}

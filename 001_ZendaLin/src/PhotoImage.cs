@@ -155,7 +155,9 @@ namespace ZendaLin {
       // Mod to next biggest integral quantum of memory
       width = ((width+3)/4)*4;
 
-			image = new Bitmap(image, width, height);
+			Image old = image;
+			image = new Bitmap(old, width, height);
+			old.Dispose();
 		}
 
 
@@ -182,6 +184,7 @@ namespace ZendaLin {
 			PhotoImage scaledImage = new PhotoImage(oldFile);
 			scaledImage.Scale(width, height);
 			PhotoImage.SaveCompressed (scaledImage.ImageData, newFile, quality);
+			scaledImage.ImageData.Dispose();
 		}
 
 		/// <summary>

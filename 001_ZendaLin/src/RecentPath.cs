@@ -295,7 +295,8 @@ namespace ZendaLin
     #endregion
     #region Controller
     /// <summary>
-    /// Setting e.Cancel keeps focus in the combo box until the typed text names an existing folder.
+    /// Setting e.Cancel keeps focus in the combo box until the typed text names an existing folder,
+    /// or an existing file when IsDir is false.
     /// </summary>
     private void OnValidating( object sender, CancelEventArgs e )
     {
@@ -306,7 +307,7 @@ namespace ZendaLin
         return;
       }
 
-      if( Directory.Exists( _pathSelect.Text ) )
+      if( _isDir ? Directory.Exists( _pathSelect.Text ) : File.Exists( _pathSelect.Text ) )
       {
         Log.Append( "RecentPath", String.Format( "Validated ({0})", _pathSelect.Text ) );
         if( _path != _pathSelect.Text )
@@ -317,7 +318,7 @@ namespace ZendaLin
       else
       {
         Log.Append( "RecentPath", String.Format( "Invalid value   ({0})", _pathSelect.Text ) );
-        MessageBox.Show( string.Format( Res.StrErrorFolder, _path ), Res.StrErrTitle );
+        MessageBox.Show( string.Format( Res.StrErrorFolder, _pathSelect.Text ), Res.StrErrTitle );
         e.Cancel = true;
       }
     }

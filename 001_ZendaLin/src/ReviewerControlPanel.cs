@@ -97,10 +97,9 @@ namespace ZendaLin
 		{
 			Log.Append("ReviewerControlPanel", "nextButton_Click -- begin");
 
-			// The || short-circuits, so an empty list never increments currentPhoto. Stepping past
-			// the last photo reports all done instead of wrapping, and currentPhoto is left one
-			// past the end.
-			if(photoList.Photos.Length == 0 || ++currentPhoto >= photoList.Photos.Length)
+			// Stepping past the last photo reports all done instead of wrapping, and currentPhoto
+			// stays on the last photo.
+			if(photoList.Photos.Length == 0 || currentPhoto + 1 >= photoList.Photos.Length)
 			{
 				if(ReviewerWindow.AllDoneSelectingHandler != null)
 				{
@@ -109,6 +108,7 @@ namespace ZendaLin
 			}
 			else
 			{
+				currentPhoto++;
 				SelectNewPhoto();
 			}
 

@@ -30,7 +30,7 @@ namespace ZendaLin
 		{
 			InitializeComponent();
 			// Static subscription, so this window receives file selections from any
-			// ReviewerControlPanel instance.
+			// ReviewerControlPanel instance until it is disposed.
 			ReviewerControlPanel.SelectFileHandler += new ReviewerControlPanel.SelectFile(OnSelectFile);
 		}
 		#endregion
@@ -93,6 +93,7 @@ namespace ZendaLin
 		{
 			if (disposing)
 			{
+				ReviewerControlPanel.SelectFileHandler -= new ReviewerControlPanel.SelectFile(OnSelectFile);
 				if (components != null) 
 				{
 					components.Dispose();

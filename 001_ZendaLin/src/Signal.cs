@@ -93,16 +93,18 @@ namespace ZendaLin {
 				File.Delete(s);
 			}
 			Log.Append("Signal", "ListenOnWindows2K");
-			new Thread(new ThreadStart(ListenThread)).Start();
+			// A background thread, so polling does not keep the process alive after its windows close.
+			new Thread(new ThreadStart(ListenThread)) { IsBackground = true }.Start();
 		}
 
 		private static void ListenThread() {
 			while(true) {
 				Log.Append("Signal", "ListenThread - Checking for signal");
-				// Polls every 100 ms. The file is not removed here, so the handler fires on every
-				// poll while it exists.
+				// Polls every 100 ms. The file is removed before the handler runs, so each signal
+				// fires once.
 				Thread.Sleep(100);
 				if(File.Exists(SignalName(closeSignal))) {
+					File.Delete(SignalName(closeSignal));
 					CloseApplicationHandler();
 				}
 			}

@@ -57,7 +57,7 @@ namespace ZendaLin
 			// ms. currentImage is only changed on the UI thread.
 			while(currentImage <= images.Count)
 			{
-				theForm.BeginInvoke(invoker);
+				BeginInvoke(invoker);
 				System.Threading.Thread.Sleep(delay * 1000);
 			}
 		}
@@ -85,8 +85,10 @@ namespace ZendaLin
 				}
 				catch(Exception)
 				{
-					// On volume corruption, skip the photo
-					DisplayPhoto();
+					// On volume corruption, skip the photo. A looping show that reaches the end
+					// starts again on the next pass, so a list that all fails is not retried here.
+					if(currentImage < images.Count || !loopUntilClicked)
+						DisplayPhoto();
 				}
 			}
 			else
