@@ -187,26 +187,38 @@ namespace Tests
 			Assert.IsFalse(Page("Keyword"));
 			Assert.AreEqual("KeywordPanel", center.GetPanelType());
 
-			// Edit lets the user add a keyword in a dialog, answered here.
-			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
-			answer.Interval = 100;
-			answer.Tick += new EventHandler(OnAnswerKeyword);
-			answer.Start();
-			((Button)Shared.Find(center, typeof(Button), "Edit Keywords...")).PerformClick();
-			answer.Dispose();
-
+			EditKeywords();
 			CheckedListBox list = (CheckedListBox)Shared.Find(center, typeof(CheckedListBox), null);
 			int i = list.Items.IndexOf(device);
 			Assert.AreNotEqual(-1, i, "keyword added");
 			Application.DoEvents();  // Mono lays the refilled list out before an item can be selected
 			list.SetItemChecked(i, true);
 			list.SelectedIndex = i;
+
+			// Edit refills the list with nothing checked: nothing is applied. Then the selected item is checked.
+			EditKeywords();
+			Application.DoEvents();
+			Assert.IsTrue(Page("ApplyKeyword"));
+			StringAssert.DoesNotContain(Picture("IMG_0001.JPG"), File.ReadAllText(tmp + "Keywords.xml"));
+			list.SelectedIndex = i;
+			list.SetItemChecked(i, true);
 			Assert.IsTrue(Page("ApplyKeyword"));
 
 			XmlDocument store = new XmlDocument();
 			store.Load(tmp + "Keywords.xml");
 			foreach (string name in new string[] { "IMG_0001.JPG", "IMG_0002.JPG", "IMG_0003.JPG", "IMG_0101.JPG", "IMG_0102.JPG" })
 				Assert.IsNotNull(store.SelectSingleNode("keywords/file[@path='" + Picture(name) + "'][keyword='" + device + "']"), name);
+		}
+
+		// Edit lets the user add a keyword in a dialog, answered here.
+		void EditKeywords()
+		{
+			System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
+			answer.Interval = 100;
+			answer.Tick += new EventHandler(OnAnswerKeyword);
+			answer.Start();
+			((Button)Shared.Find(center, typeof(Button), "Edit Keywords...")).PerformClick();
+			answer.Dispose();
 		}
 
 		void OnAnswerKeyword(object sender, EventArgs e)

@@ -212,6 +212,32 @@ namespace Tests
 		}
 
 		[Test]
+		public void CameraConnectingAgainRestartsTheFlowForASecondTransfer()
+		{
+			Connected();
+			((Button)Find(form, "_transferButton")).PerformClick();
+			Assert.IsTrue(WaitFor("SummaryPanel", 30));
+			Unloader.Instance.Initialize();
+			Assert.IsTrue(WaitFor("StartPanel", 5));
+			Shared.Until(delegate { return Text("_toTransfer").EndsWith(" to transfer."); }, 10);
+			((Button)Find(form, "_transferButton")).PerformClick();
+			Assert.IsTrue(WaitFor("SummaryPanel", 30));
+			Shared.Until(delegate { return !form.Visible; }, 3);
+			Assert.IsTrue(form.Visible, "the Summary stays");
+		}
+
+		[Test]
+		public void BackAfterTheLastPageReturnsToIt()
+		{
+			UserFlow flow = new UserFlow();
+			while (flow.NextStep != null)
+			{
+			}
+			Assert.IsNull(flow.NextStep);
+			Assert.AreEqual("ImageZone", flow.PreviousStep);
+		}
+
+		[Test]
 		public void CancelOnStartQuits()
 		{
 			Connected();
@@ -303,6 +329,18 @@ namespace Tests
 			Process p = Wizard("/Monitor " + device);
 			Assert.IsTrue(p.WaitForExit(30000), "ended without a window");
 			StringAssert.Contains("Device is locked " + device, File.ReadAllText(Path.Combine(dir, "run/HpqLog.log")));
+		}
+
+		[Test]
+		public void LaunchThatEndsLetsTheNextOneTakeOver()
+		{
+			File.WriteAllText(Path.Combine(dir, device + "/DEVICE.LCK"), Process.GetCurrentProcess().Id.ToString());
+			Thread launch = new Thread(delegate() { DiaApplication.Main(new string[] { "/Monitor", device }); });
+			launch.Start();
+			launch.Join();
+			Mutex running = Mutex.OpenExisting(@"Global\HPDia");
+			Assert.IsTrue(running.WaitOne(0, false), "released, not abandoned");
+			running.ReleaseMutex();
 		}
 
 		[Test]

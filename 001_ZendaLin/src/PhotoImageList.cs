@@ -20,7 +20,7 @@ namespace ZendaLin
 	{
 		private ArrayList photos = new ArrayList();
 
-		internal static string[] PictureSuffixes = { ".jpg", ".jpeg", ".jpe", ".bmp", ".gif", ".png", ".tif", ".tiff" };
+		public static string[] PictureSuffixes = { ".jpg", ".jpeg", ".jpe", ".bmp", ".gif", ".png", ".tif", ".tiff" };
 		internal static string[] VideoSuffixes = { ".avi", ".mov", ".mpg", ".mpeg", ".asf", ".wmv", ".mp4" };
 
 		public PhotoImageList()
@@ -43,7 +43,7 @@ namespace ZendaLin
 			}
 		}
 
-		internal static bool HasSuffix(string file, string[] suffixes)
+		public static bool HasSuffix(string file, string[] suffixes)
 		{
 			string ext = Path.GetExtension(file).ToLower();
 			return Array.IndexOf(suffixes, ext) != -1;

@@ -119,7 +119,7 @@ namespace IXVEVO.CUE.DIA
       }
 
       // Set by RunShareMenuConfig after Application.Run returns. Mutex ownership was gained either
-      // at creation or through WaitOne.
+      // at creation or through WaitOne, and is released here, so a relaunch can take it.
       if (_doConfig)
       {
           // The mutex is released before configuration starts, so a relaunch during configuration
@@ -127,6 +127,8 @@ namespace IXVEVO.CUE.DIA
           _mutex.ReleaseMutex();
           DiaForm.StartConfig();
       }
+      else
+        _mutex.ReleaseMutex();
 
       Log.Append("DiaApplication", "RunApplication -- Done"  );
     }
@@ -435,6 +437,8 @@ namespace IXVEVO.CUE.DIA
         ButtonPanel.ButtonMode = ButtonPanel.Mode.START;
       else if (page == "Progress")
       {
+        // Registered once, however often the flow comes back to this page.
+        ProgressViewPanel.AllDoneHandler -= new ProgressViewPanel.AllDone( OnWorkerDone );
         ProgressViewPanel.AllDoneHandler += new ProgressViewPanel.AllDone( OnWorkerDone );
         Log.Append("DiaForm", "Register AllDoneHandler"  );
         ButtonPanel.ButtonMode = ButtonPanel.Mode.UNLOAD;

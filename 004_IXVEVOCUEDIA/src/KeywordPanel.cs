@@ -12,8 +12,8 @@ namespace IXVEVO.CUE.DIA
 		private static bool _available = false;
 
 		/// <summary>
-		/// Null until the user first changes the selection. An empty array and null both lead
-		/// ApplyKeywords to log "No keywords selected".
+		/// Null until the user first changes the selection, and again once the list is refilled. An
+		/// empty array and null both lead ApplyKeywords to log "No keywords selected".
 		/// </summary>
 		private static string[] _selections;
 
@@ -102,6 +102,8 @@ namespace IXVEVO.CUE.DIA
         {
             _checkedListBox.Items.Clear();
             _checkedListBox.Items.AddRange( AllKeywords );
+            // The refilled list has nothing checked, and neither has the selection.
+            _selections = null;
         }
 
 
@@ -127,6 +129,17 @@ namespace IXVEVO.CUE.DIA
             _selections = (string[])arr.ToArray(typeof(string));
             ZendaLin.Log.Append("KeywordPanel", "ApplyKeywords: " + string.Join(",", _selections));
 
+        }
+
+        // Raised before the item's check changes (by mouse or keyboard, selected or not): the
+        // selection is the checked items with this one's new state.
+        private void OnItemCheck(object sender, System.Windows.Forms.ItemCheckEventArgs e)
+        {
+            System.Collections.ArrayList arr = new System.Collections.ArrayList(_checkedListBox.CheckedItems);
+            arr.Remove(_checkedListBox.Items[e.Index]);
+            if (e.NewValue != System.Windows.Forms.CheckState.Unchecked)
+                arr.Add(_checkedListBox.Items[e.Index]);
+            _selections = (string[])arr.ToArray(typeof(string));
         }
 
 		/// <summary>
@@ -181,6 +194,7 @@ namespace IXVEVO.CUE.DIA
 			this._checkedListBox.ThreeDCheckBoxes = true;
 			((System.Windows.Forms.Control)(this._checkedListBox)).Visible = ((bool)(resources.GetObject("_checkedListBox.Visible")));
 			this._checkedListBox.SelectedValueChanged += new System.EventHandler(this.OnSelectionChange);
+			this._checkedListBox.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.OnItemCheck);
 			// 
 			// _buttonEdit
 			// 

@@ -325,6 +325,11 @@ namespace IXVEVO.CUE.DIA
 				galleryAdder.Dispose();
 				adder = null;
 				unloader.EndUnload();
+				unloader.HandleStatus -= new Unloader.EventInitializing(OnStatus);
+				unloader.HandleInitDone -= new Unloader.EventOccurred(OnInitDone);
+				unloader.HandleProgress -= new Unloader.EventOccurred(OnProgress);
+				unloader.HandleDone -= new Unloader.EventOccurred(OnDone);
+				unloader.HandleError -= new Unloader.EventOccurred(OnError);
 				if(components != null)
 				{
 					components.Dispose();

@@ -359,6 +359,7 @@ namespace IXVEVO.CUE.DIA
     }
     catch (Exception)
     {
+      DiaForm._settingsOpen = false;
       MessageBox.Show(Res.StrErrorNoSettingsApp, ZendaLin.Res.StrErrTitle);
     }
   }
@@ -479,6 +480,10 @@ namespace IXVEVO.CUE.DIA
   {
     if( disposing )
     {
+      ButtonPanel.HelpEvent -= new ButtonPanel.ButtonPushed(OnHelp);
+      _unloader.HandleError -= new IXVEVO.CUE.Unload.Unloader.EventOccurred(OnError);
+      _unloader.HandleInitDone -= new IXVEVO.CUE.Unload.Unloader.EventOccurred(OnInitDone);
+      _unloader.HandleStatus -= new IXVEVO.CUE.Unload.Unloader.EventInitializing(OnStatus);
       if(components != null)
       {
         components.Dispose();

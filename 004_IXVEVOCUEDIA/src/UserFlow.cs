@@ -51,10 +51,13 @@ namespace IXVEVO.CUE.DIA
 		{
 			get
 			{
-				// The index still advances past the end, so after null is returned PageName throws
-				// until PreviousStep or Restart brings it back into range.
+				// Past the last page the index stops one past the end, so PreviousStep returns the
+				// last page; PageName throws until PreviousStep or Restart brings it back into range.
 				if( ++_userStep >= _files.Count )
+				{
+					_userStep = _files.Count;
 					return null;
+				}
 				else
 				{
 					ZendaLin.Log.Append("UserFlow", "NextStep ("+PageName+")");
