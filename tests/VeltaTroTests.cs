@@ -25,7 +25,7 @@ namespace Tests
 		[SetUp]
 		public void SetUp()
 		{
-			dir = Path.Combine(Path.GetTempPath(), "VeltaTroTests-" + Guid.NewGuid().ToString("N"));
+			dir = Path.Combine(Path.GetTempPath(), "VeltaTro & Tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			pics = new string[] { Picture("IMG_0001.JPG", 40), Picture("IMG_0002.JPG", 50), Picture("IMG_0003.JPG", 60) };
 			Stubs.setup.Run(new string[0]);
@@ -57,7 +57,7 @@ namespace Tests
 		{
 			string xml = "<fileInfo>";
 			for (int i = 0; i < paths.Length; i++)
-				xml += "<file><camerapath>DCIM/100TEST/" + Path.GetFileName(paths[i]) + "</camerapath><pcpath>" + paths[i] +
+				xml += "<file><camerapath>DCIM/100TEST/" + Path.GetFileName(paths[i]) + "</camerapath><pcpath>" + System.Security.SecurityElement.Escape(paths[i]) +
 					"</pcpath><status>new</status><modified>" + (dates == null ? "01/02/2024 10:00:00" : dates[i]) + "</modified></file>";
 			return xml + "</fileInfo>";
 		}
@@ -136,9 +136,12 @@ namespace Tests
 			try
 			{
 				string intent = "<intents>" + Pano("IMG_0003.JPG", "7", 2, "0,0") + Pano("IMG_0001.JPG", "7", 2, "1,0") + "</intents>";
-				Assert.AreEqual(0, new PanoramaRequester().SExecute(intent, Details(pics, null), "DEV"));
+				// The settings file in a folder whose name has a space, as the temp folder's may.
+				PanoramaRequester pano = new PanoramaRequester();
+				typeof(PanoramaRequester).GetField("panXmlFile", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(pano, Path.Combine(dir, "Panorama.XML"));
+				Assert.AreEqual(0, pano.SExecute(intent, Details(pics, null), "DEV"));
 				XmlDocument settings = new XmlDocument();
-				settings.Load(Path.GetTempPath() + "Panorama.XML");
+				settings.Load(Path.Combine(dir, "Panorama.XML"));
 				Assert.AreEqual(pics[0], settings.SelectSingleNode("printlist/files/file").InnerText);
 				using (Image stitched = Image.FromFile(Path.Combine(dir, "IMG_0003-P.jpg")))
 					Assert.AreEqual(100, stitched.Width);
@@ -169,13 +172,13 @@ namespace Tests
 		{
 			string intent = "<intents>" + Pano("IMG_0001.JPG", "1", 1, "0,0");
 			foreach (string p in pics)
-				intent += "<file path='DCIM/100TEST/" + Path.GetFileName(p) + "'><intent id='mail' label='E-mail' category='Share'><service type='email'/></intent></file>";
+				intent += "<file path='DCIM/100TEST/" + Path.GetFileName(p) + "'><intent id='mail' label='E-mail &amp; web' category='Share'><service type='email'/></intent></file>";
 			intent += "</intents>";
 			EServiceRequester share = new EServiceRequester();
 			Assert.IsTrue(share.Available());
 			Assert.AreEqual(3, share.Count(intent));
 			share.Execute(intent, Details(pics, null), "DEV");
-			StringAssert.Contains("intent mail \"E-mail\" (email): 3 files", Log("hpqisiex"));
+			StringAssert.Contains("intent mail \"E-mail & web\" (email): 3 files", Log("hpqisiex"));
 			share.Configure("DEV7");
 			StringAssert.Contains("for device DEV7", Log("hpqiscfg"));
 		}
@@ -184,7 +187,6 @@ namespace Tests
 		public void EServiceWritesTurboAppsTasksAndStartsThem()
 		{
 			Environment.CurrentDirectory = dir;
-			Directory.CreateDirectory("turboapps");
 			string intent = "<intents>";
 			foreach (string p in pics)
 				intent += "<file path='DCIM/100TEST/" + Path.GetFileName(p) + "'><intent id='t' label='Album' category='TurboApps'>" +
@@ -235,16 +237,33 @@ namespace Tests
 			string manifest = Path.Combine(dir, "a.mpv");
 			XmlNamespaceManager ns = new XmlNamespaceManager(new NameTable());
 			ns.AddNamespace("mpv", "http://ns.osta.org/mpv/1.0/");
+			ns.AddNamespace("dc", "http://purl.org/dc/elements/1.1/");
 			MpvWriter.RememberFile(pics[0]);
-			Assert.IsTrue(new MpvWriter().CreateXmlFile(manifest, "T", new ArrayList(new string[] { pics[2] })));
+			ArrayList mine = new ArrayList(new string[] { pics[2] });
+			Assert.IsTrue(new MpvWriter().CreateXmlFile(manifest, "T & <U>", mine));
+			Assert.AreEqual(1, mine.Count, "the caller's list is left as it was");
 			XmlDocument d = new XmlDocument();
 			d.Load(manifest);
 			Assert.AreEqual(pics[0], d.SelectSingleNode("//mpv:Still[@mpv:id='ID0']/mpv:LastURL", ns).InnerText);
-			Assert.IsTrue(new MpvWriter().CreateXmlFile(manifest, "T", new ArrayList(pics), new ArrayList(pics), new ArrayList(pics)));
+			Assert.AreEqual("T & <U>", d.SelectSingleNode("//dc:title", ns).InnerText);
+			ArrayList many = new ArrayList();
+			for (int i = 0; i < 11; i++)
+				many.Add(pics[i % 3]);
+			Assert.IsTrue(new MpvWriter().CreateXmlFile(manifest, "T", many, many, many));
 			d.Load(manifest);
-			Assert.AreEqual(9, d.SelectNodes("//mpv:AssetList/mpv:Still", ns).Count);
-			Assert.AreEqual("ID21", d.SelectSingleNode("//mpv:Still[@mpv:id='ID2']/mpv:Rendition[@mpv:renditionUsage='screen']/mpv:StillRef/@mpv:idRef", ns).Value);
+			Assert.AreEqual(33, d.SelectNodes("//mpv:AssetList/mpv:Still", ns).Count);
+			Assert.AreEqual(1, d.SelectNodes("//mpv:Still[@mpv:id='ID10']", ns).Count, "each id once");
+			string screen = d.SelectSingleNode("//mpv:Still[@mpv:id='ID2']/mpv:Rendition[@mpv:renditionUsage='screen']/mpv:StillRef/@mpv:idRef", ns).Value;
+			Assert.AreEqual(pics[2], d.SelectSingleNode("//mpv:Still[@mpv:id='" + screen + "']/mpv:LastURL", ns).InnerText);
 			Assert.IsFalse(new MpvWriter().CreateXmlFile(manifest, "T", new ArrayList(), null, null));
+		}
+
+		[Test]
+		public void PrintJobsCompareWithNull()
+		{
+			BinPackData none = null;
+			Assert.IsTrue(none == null);
+			Assert.IsTrue(none != new BinPackData());
 		}
 
 		[Test]

@@ -30,6 +30,7 @@ namespace VeltaTro
 					throw new Exception( "No key found = " + PathKey );
 				}
 				string ProgramPath = (string) hpqPath.GetValue( "InstallFolder" );
+				hpqPath.Close();
 				if ( ProgramPath == null )
 				{
 					throw new Exception( "No ProgamPath = " + PathKey + @"\ProgramDir" );
@@ -44,6 +45,8 @@ namespace VeltaTro
 				return false;
 			}
 
+			if (process != null)
+				process.Dispose();
 			process = Process.Start(path , arguments);
 			// Waits up to two minutes (120000 ms) for the new program to reach an idle input loop,
 			// and kills it if it does not. Mono has no input-idle state (its wait always times

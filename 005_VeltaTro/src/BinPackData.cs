@@ -132,17 +132,16 @@ namespace VeltaTro {
 		}
 
 		/// <summary>
-		/// Calls Equals on x, so x == y throws when x is null, and x == null cannot be used as a
-		/// null check.
+		/// Two nulls are equal and a null never equals an object; otherwise Equals decides.
 		/// </summary>
 		public static bool operator == (BinPackData x, BinPackData y)
 		{
-			return x.Equals(y);
+			return Object.Equals(x, y);
 		}
 
 		public static bool operator != (BinPackData x, BinPackData y)
 		{
-			return !x.Equals(y);
+			return !Object.Equals(x, y);
 		}
 
 		public override int GetHashCode()
@@ -185,16 +184,16 @@ namespace VeltaTro {
 
 		/// <summary>
 		/// Converts to hundredths of an inch, rounded to the nearest unit. For example, 10 cm
-		/// becomes 10*100/2.54+0.5, which is 394. Any unit not listed here gives 0.
+		/// becomes 10*100/2.54 = 393.7, which is 394. Any unit not listed here gives 0.
 		/// </summary>
 		public int Standardize()
 		{
 			int n = 0;
 			switch (_Units)
 			{
-				case UnitEnum.Inches : n = Convert.ToInt32(_Width * 100.0 + 0.5); break;
-				case UnitEnum.Centimeters : n = Convert.ToInt32(_Width * 100.0 / 2.54 + 0.5); break;
-				case UnitEnum.Millimeters : n = Convert.ToInt32(_Width * 100.0 / 25.4 + 0.5); break;
+				case UnitEnum.Inches : n = Convert.ToInt32(_Width * 100.0); break;
+				case UnitEnum.Centimeters : n = Convert.ToInt32(_Width * 100.0 / 2.54); break;
+				case UnitEnum.Millimeters : n = Convert.ToInt32(_Width * 100.0 / 25.4); break;
 			}
 			return n;
 		}

@@ -147,7 +147,7 @@ namespace VeltaTro
 			}	//end of while
 
 			//push in the last item (for DPOF files with a single JOB) that we may have missed
-			if (itemFound && !dpofItem.IndexPrint)
+			if (itemFound)
 			{
 				itemVector.Add(dpofItem);
 			}

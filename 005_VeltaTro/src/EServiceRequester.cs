@@ -34,6 +34,7 @@ namespace VeltaTro
 			}
       
 			string hpqDir = (string)key.GetValue("InstallFolder");
+			key.Close();
 			if (hpqDir == null)
 			{
 				return false;
@@ -102,7 +103,7 @@ namespace VeltaTro
 					foreach(XmlNode n in intents)
 					{
 						table = true;
-						string path = n.SelectSingleNode("../@path").InnerXml;
+						string path = n.SelectSingleNode("../@path").InnerText;
 						string filename = Path.GetFileName(path);
 						Log.Append("VeltaTro", "inserting intent:" + filename);
 						this.InsertIntentFile(map[filename], n);
@@ -133,10 +134,10 @@ namespace VeltaTro
 		#region Internal Utilities
 		private void InsertIntentFile(string file, XmlNode intent)
 		{
-			string id = intent.SelectSingleNode("@id").InnerXml;
-			string label = intent.SelectSingleNode("@label").InnerXml;
-			string category = intent.SelectSingleNode("@category").InnerXml;
-			string type = intent.SelectSingleNode("service/@type").InnerXml;
+			string id = intent.SelectSingleNode("@id").InnerText;
+			string label = intent.SelectSingleNode("@label").InnerText;
+			string category = intent.SelectSingleNode("@category").InnerText;
+			string type = intent.SelectSingleNode("service/@type").InnerText;
 			if (category == "TurboApps")
 			{
 				if (turboApp == null)

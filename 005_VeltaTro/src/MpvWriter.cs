@@ -72,6 +72,8 @@ namespace VeltaTro
 			albumList = (XmlElement) d.SelectSingleNode(xpathAlbum, nameMgr);
 			assetList = (XmlElement) d.SelectSingleNode(xpathAssets, nameMgr);
 
+			// A copy, so the caller's list gains no remembered files and keeps its order.
+			files = new ArrayList(files);
 			String[] StillsYouveSeen = additionalFiles.ToArray(typeof(String)) as String[];
 			foreach (String s in StillsYouveSeen)
 				files.Add(s);
@@ -138,10 +140,10 @@ namespace VeltaTro
 			AddToAlbum(baseTag);
 
 			// imageNumber is never reset, so a second manifest from the same instance continues
-			// the numbering. Example: imageNumber 3 gives the still ID3, the screen ID31 and the
-			// thumbnail ID30.
-			string panoTag = baseTag + "1";
-			string thumbTag = baseTag + "0";
+			// the numbering. Example: imageNumber 3 gives the still ID3, the screen ID3_1 and the
+			// thumbnail ID3_0; the underscore keeps them apart from the still ID31 or ID30.
+			string panoTag = baseTag + "_1";
+			string thumbTag = baseTag + "_0";
 
 			// add ID? to the asset list (e.g. <mpv:Still id="ID0"><mpv:LastURL>C:\temp\x.jpg</mpv:LastURL></mpv:Still>)
 			AddAsset(screen, panoTag);
@@ -186,7 +188,7 @@ namespace VeltaTro
 			XmlElement StillEl = AddElement(assetList, "mpv:Still");
             StillEl.SetAttribute("id", strUrlMpv, refId);
 			XmlElement LastUrlEl = AddElement(StillEl, "mpv:LastURL");
-			LastUrlEl.InnerXml = fileName;
+			LastUrlEl.InnerText = fileName;
 			return StillEl;
 		}
 		// The following functions could have been part of the MPV manifest's constructor.
@@ -217,7 +219,7 @@ namespace VeltaTro
 			metadataNode = AddElement(manifestNode, "mpvp:Album");
 			filemanifestNode = AddElement(metadataNode, "nmf:Metadata");
 			profileNode = AddElement(filemanifestNode, "dc:Properties");
-			AddElement(profileNode, "dc:title").InnerXml = title;
+			AddElement(profileNode, "dc:title").InnerText = title;
 
 			AddElement(manifestNode, "mpv:AssetList");
 			AddElement(metadataNode, "mpvp:Foreground");

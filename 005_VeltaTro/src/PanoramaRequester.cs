@@ -288,7 +288,7 @@ namespace VeltaTro
 			// placement. The exit code is not inspected here, and the result path is remembered
 			// inside CreateArcsoftStitchingXml before the program runs.
 			CreateArcsoftStitchingXml(photos);
-			ExecutePanoApp(panXmlFile);
+			ExecutePanoApp("\"" + panXmlFile + "\"");
 		}
 
 		private void ExecuteHPStitching(string intent, string panId, StringDictionary fileMapping)
@@ -425,6 +425,7 @@ namespace VeltaTro
 
 			if (baseKey != null)
 			{
+				baseKey.Close();
 				StitchType = TStitchingType.STITCH_HP;
 				return;
 			}
@@ -432,6 +433,7 @@ namespace VeltaTro
 			baseKey = Registry.LocalMachine.OpenSubKey(PMKKey);
 			if (baseKey != null)
 			{
+				baseKey.Close();
 				StitchType = TStitchingType.STITCH_ARCSOFT;
 				return;
 			}
@@ -474,12 +476,9 @@ namespace VeltaTro
 			
 			if (StitchType == TStitchingType.STITCH_HP)
 			{
-				// Only the last 15 characters are searched, left to right, for the first
-				// backslash. Example: for C:\Programs\Pano\stitch.exe the window is
-				// Pano\stitch.exe and the working folder is C:\Programs\Pano. A path shorter than
-				// 15 characters, or with no backslash in that window, makes IndexOf or Substring
-				// throw.
-				int positionOfLastBackslash = app.IndexOf ("\\", app.Length - 15, 15);
+				// The working folder is the program's own: for C:\Programs\Pano\stitch.exe it is
+				// C:\Programs\Pano. A path with no backslash makes Substring throw.
+				int positionOfLastBackslash = app.LastIndexOf ("\\");
 				string workingDir = app.Substring (0, positionOfLastBackslash);
 				
 				ProcessStartInfo pInfo = new ProcessStartInfo();
@@ -539,14 +538,14 @@ namespace VeltaTro
 
 			//"/printlist/parameters"
 			XmlNode n = doc.SelectSingleNode("printlist/parameters");
-			// NewNode sets InnerXml, so these settings strings and the photo paths below are
-			// parsed as markup fragments.
+			// NewNode sets InnerXml, so these settings strings are parsed as markup fragments;
+			// the folder, the result's name and the photo paths go in escaped or as text.
 			NewNode(n, "registration", xmlRegistration);
 			NewNode(n, "welcome", xmlWelcome);
 			NewNode(n, "selection", xmlSelection);
 			NewNode(n, "layout", string.Format(xmlLayout, photos.Count));
 			NewNode(n, "confirm", xmlConfirm);
-			NewNode(n, "save", string.Format(xmlSave, workDir, newPhoto));
+			NewNode(n, "save", string.Format(xmlSave, System.Security.SecurityElement.Escape(workDir), System.Security.SecurityElement.Escape(newPhoto)));
 
 			// remember file so we can know the max image number.
 			MpvWriter.RememberFile(workDir + "\\" + newPhoto);
@@ -555,7 +554,7 @@ namespace VeltaTro
 			n = doc.SelectSingleNode("printlist/files");
 			foreach (string s in photos.ToArray(typeof(string)))
 			{
-				NewNode(n, "file", s);
+				NewTextNode(n, "file", s);
 			}
 			
 			//save xml string to directory
@@ -704,6 +703,7 @@ namespace VeltaTro
 			clsName = (string)key.GetValue(versionKey);
 			if (clsName == null)
 			{
+				key.Close();
 				ISystem s = new SystemClass();
 				throw new Exception(s.GetLocalString(IDS_PANO_REG_ERR));
 			}
@@ -716,6 +716,7 @@ namespace VeltaTro
 			//supports comparison
 			if (vkey < base_lo )
 			{
+				key.Close();
 				ISystem s = new SystemClass();
 				throw new Exception(s.GetLocalString(IDS_PANO_REG_ERR));
 			}
@@ -729,6 +730,7 @@ namespace VeltaTro
 				string exeName = RootPath + result;
 				result = exeName;
 			}
+			key.Close();
 
 			//we could check any further things in the umpteen nazillion subkeys, but for tolerance sake we wont' :-) 
 			if(result == null)

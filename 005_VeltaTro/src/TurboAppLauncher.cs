@@ -13,7 +13,8 @@ namespace VeltaTro
 		public TurboAppLauncher()
 		{
 			
-			// Clears files left by earlier runs; throws if the folder does not yet exist.
+			// Clears files left by earlier runs, making the folder on the first.
+			Directory.CreateDirectory("turboapps");
 			string[] files = Directory.GetFiles("turboapps");
 			foreach (string file in files) 
 			{
@@ -56,7 +57,7 @@ namespace VeltaTro
 			// add the file info
 			
 			string fileInfo = "<blade><OpenFileList><fileName>"
-				+ FileListName(label)
+				+ System.Security.SecurityElement.Escape(FileListName(label))
 				+ "</fileName></OpenFileList></blade>";
 
 			XmlDocument xmlDoc = new XmlDocument();

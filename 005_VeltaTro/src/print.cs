@@ -37,6 +37,7 @@ namespace VeltaTro
 			}
 			
 			string exePath = (string)sk.GetValue("ProgramPath");
+			sk.Close();
 			if (string.IsNullOrEmpty(exePath)) {
 				return false;
 			}
@@ -229,11 +230,11 @@ namespace VeltaTro
 		}
 		public static bool operator ==(Photo x, Photo y)
 		{
-			return x.Equals(y);
+			return Object.Equals(x, y);
 		}
 		public static bool operator !=(Photo x, Photo y)
 		{
-			return !x.Equals(y);
+			return !Object.Equals(x, y);
 		}
 		public override int GetHashCode()
 		{
@@ -359,11 +360,11 @@ namespace VeltaTro
 		}
 		public static bool operator ==(PhotoSize x, PhotoSize y)
 		{
-			return x.Equals(y);
+			return Object.Equals(x, y);
 		}
 		public static bool operator !=(PhotoSize x, PhotoSize y)
 		{
-			return !x.Equals(y);
+			return !Object.Equals(x, y);
 		}
 		public override int GetHashCode()
 		{

@@ -17,8 +17,8 @@ namespace Stubs
   {
     public static int Run( string[] args )
     {
-      // Panorama Maker is handed the path unquoted, so a path with spaces comes in several arguments.
-      string settings = String.Join( " ", args ).Trim( '"' );
+      // The settings file is the one argument; a path with spaces must come quoted.
+      string settings = args.Length > 0 ? args[0] : "";
       ArrayList pictures = new ArrayList();
       try
       {
