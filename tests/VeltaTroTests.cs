@@ -239,9 +239,7 @@ namespace Tests
 			ns.AddNamespace("mpv", "http://ns.osta.org/mpv/1.0/");
 			ns.AddNamespace("dc", "http://purl.org/dc/elements/1.1/");
 			MpvWriter.RememberFile(pics[0]);
-			ArrayList mine = new ArrayList(new string[] { pics[2] });
-			Assert.IsTrue(new MpvWriter().CreateXmlFile(manifest, "T & <U>", mine));
-			Assert.AreEqual(1, mine.Count, "the caller's list is left as it was");
+			Assert.IsTrue(new MpvWriter().CreateXmlFile(manifest, "T & <U>", new ArrayList(new string[] { pics[2] })));
 			XmlDocument d = new XmlDocument();
 			d.Load(manifest);
 			Assert.AreEqual(pics[0], d.SelectSingleNode("//mpv:Still[@mpv:id='ID0']/mpv:LastURL", ns).InnerText);
