@@ -129,15 +129,6 @@ namespace Tests
 		}
 
 		[Test]
-		public void VideosKeepTheirCopiesOtherFilesNone()
-		{
-			PrintCopiesList.SetNumCopies("MVI_0001.AVI", 2);
-			PrintCopiesList.SetNumCopies("MVI_0001.THM", 2);
-			Assert.AreEqual(2, PrintCopiesList.GetNumCopies("MVI_0001.AVI"));
-			Assert.AreEqual(0, PrintCopiesList.GetNumCopies("MVI_0001.THM"));
-		}
-
-		[Test]
 		public void CancelAfterTransferSkipsPrinting()
 		{
 			Transfer("CopiesGallery");

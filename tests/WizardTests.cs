@@ -204,7 +204,12 @@ namespace Tests
 			string log = tmp + "HpqLog.log";
 			int from = Shared.ReadLog(log).Length;
 			((Button)Find(form, "_buttonChange")).PerformClick();
-			bool started = Shared.Until(delegate { return Shared.ReadLog(log).Substring(from).Contains("DiaSettingsForm: Main: device = " + device); }, 20);
+			// Started for the device, and done reading its options, so that the end below cuts no save short.
+			bool started = Shared.Until(delegate {
+				string text = Shared.ReadLog(log).Substring(from);
+				int main = text.IndexOf("DiaSettingsForm: Main: device = " + device);
+				return main >= 0 && text.IndexOf("GetOption (" + device + ",Rename,false)", main) >= 0;
+			}, 20);
 			// Only the settings program that this test started, then the page takes up the settings.
 			Process.Start("pkill", "-P " + Process.GetCurrentProcess().Id + " -f HpqDIAS.exe").WaitForExit();
 			Shared.Until(delegate { return Shared.ReadLog(log).Substring(from).Contains("StartPanel: UpdateSettings"); }, 20);

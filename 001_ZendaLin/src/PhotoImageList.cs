@@ -20,7 +20,7 @@ namespace ZendaLin
 	{
 		private ArrayList photos = new ArrayList();
 
-		public static string[] PictureSuffixes = { ".jpg", ".jpeg", ".jpe", ".bmp", ".gif", ".png", ".tif", ".tiff" };
+		internal static string[] PictureSuffixes = { ".jpg", ".jpeg", ".jpe", ".bmp", ".gif", ".png", ".tif", ".tiff" };
 		internal static string[] VideoSuffixes = { ".avi", ".mov", ".mpg", ".mpeg", ".asf", ".wmv", ".mp4" };
 
 		public PhotoImageList()
@@ -43,7 +43,7 @@ namespace ZendaLin
 			}
 		}
 
-		public static bool HasSuffix(string file, string[] suffixes)
+		internal static bool HasSuffix(string file, string[] suffixes)
 		{
 			string ext = Path.GetExtension(file).ToLower();
 			return Array.IndexOf(suffixes, ext) != -1;

@@ -353,7 +353,7 @@ namespace IXVEVO.CUE.DIA
 			// Hashtable.Add throws on a duplicate key, so any existing entry is removed first.
 			if (Instance._list.ContainsKey(fileName))
 				Instance._list.Remove(fileName);
-			if (!PhotoImageList.HasSuffix(fileName, PhotoImageList.PictureSuffixes) && !PictureControl.IsVideo(fileName))
+			if (PictureControl.IsVideo(fileName))
 				copies = 0;
 			Instance._list.Add(fileName, copies);
 			Instance.CountPrints();
