@@ -25,8 +25,7 @@ namespace HPQUTILLib
                     {
                         do
                         {
-                            _IStatusEvents_SinkHelper helper;
-                            helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
+                            _IStatusEvents_SinkHelper helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
                             m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                             i++;
                         }

@@ -29,13 +29,11 @@ namespace HPQUTILLib
         /// </summary>
         private void Init()
         {
-            UCOMIConnectionPoint tmp;
             // Interface ID of the event interface the sinks implement. Another value would find a
             // different connection point or none.
             Guid g = new Guid(new byte[] {0xb8, 0x39, 0x2a, 0x60, 0xf4, 0xc5, 0x52, 0x45, 
                                               0x94, 0x7c, 0xaa, 0xcf, 0x87, 0x2c, 0x52, 0x75});
-            m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
-            m_ConnectionPoint = (UCOMIConnectionPoint)tmp;
+            m_ConnectionPointContainer.FindConnectionPoint(ref g, out m_ConnectionPoint);
             m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -52,14 +50,11 @@ namespace HPQUTILLib
                     this.Init();
                 }
 
-                _IStatusEvents_SinkHelper helper;
-                helper = new _IStatusEvents_SinkHelper();
-                int i;
+                _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
                 // Each handler gets its own sink and its own Advise call. The same handler added
-                // twice therefore holds two cookies and needs two removes.
-                m_ConnectionPoint.Advise(helper, out i);
-                // Kept on the helper because Unadvise needs exactly this cookie.
-                helper.m_dwCookie = i;
+                // twice therefore holds two cookies and needs two removes. The cookie is kept on
+                // the helper because Unadvise needs exactly this cookie.
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnEnableStartDelegate = handler;
                 // The helper is listed only after Advise returns, so an Advise that throws leaves
                 // nothing in the list.
@@ -88,8 +83,7 @@ namespace HPQUTILLib
                 {
                     do
                     {
-                        _IStatusEvents_SinkHelper helper;
-                        helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        _IStatusEvents_SinkHelper helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
                         // Helpers registered for other events hold null here and are skipped.
                         if (helper.m_OnEnableStartDelegate != null
                             && helper.m_OnEnableStartDelegate.Equals(handler) == true)
@@ -137,11 +131,8 @@ namespace HPQUTILLib
                     this.Init();
                 }
 
-                _IStatusEvents_SinkHelper helper;
-                helper = new _IStatusEvents_SinkHelper();
-                int i;
-                m_ConnectionPoint.Advise(helper, out i);
-                helper.m_dwCookie = i;
+                _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnStatusPropertyDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -166,8 +157,7 @@ namespace HPQUTILLib
                 {
                     do
                     {
-                        _IStatusEvents_SinkHelper helper;
-                        helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        _IStatusEvents_SinkHelper helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
                         if (helper.m_OnStatusPropertyDelegate != null
                             && helper.m_OnStatusPropertyDelegate.Equals(handler) == true)
                         {
@@ -206,11 +196,8 @@ namespace HPQUTILLib
                     this.Init();
                 }
 
-                _IStatusEvents_SinkHelper helper;
-                helper = new _IStatusEvents_SinkHelper();
-                int i;
-                m_ConnectionPoint.Advise(helper, out i);
-                helper.m_dwCookie = i;
+                _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnUnloadTaskDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -235,8 +222,7 @@ namespace HPQUTILLib
                 {
                     do
                     {
-                        _IStatusEvents_SinkHelper helper;
-                        helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        _IStatusEvents_SinkHelper helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
                         if (helper.m_OnUnloadTaskDelegate != null
                             && helper.m_OnUnloadTaskDelegate.Equals(handler) == true)
                         {
@@ -275,11 +261,8 @@ namespace HPQUTILLib
                     this.Init();
                 }
 
-                _IStatusEvents_SinkHelper helper;
-                helper = new _IStatusEvents_SinkHelper();
-                int i;
-                m_ConnectionPoint.Advise(helper, out i);
-                helper.m_dwCookie = i;
+                _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnShareTaskDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -304,8 +287,7 @@ namespace HPQUTILLib
                 {
                     do
                     {
-                        _IStatusEvents_SinkHelper helper;
-                        helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        _IStatusEvents_SinkHelper helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
                         if (helper.m_OnShareTaskDelegate != null
                             && helper.m_OnShareTaskDelegate.Equals(handler) == true)
                         {
@@ -344,11 +326,8 @@ namespace HPQUTILLib
                     this.Init();
                 }
 
-                _IStatusEvents_SinkHelper helper;
-                helper = new _IStatusEvents_SinkHelper();
-                int i;
-                m_ConnectionPoint.Advise(helper, out i);
-                helper.m_dwCookie = i;
+                _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnPrintTaskDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -373,8 +352,7 @@ namespace HPQUTILLib
                 {
                     do
                     {
-                        _IStatusEvents_SinkHelper helper;
-                        helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        _IStatusEvents_SinkHelper helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
                         if (helper.m_OnPrintTaskDelegate != null
                             && helper.m_OnPrintTaskDelegate.Equals(handler) == true)
                         {
@@ -413,11 +391,8 @@ namespace HPQUTILLib
                     this.Init();
                 }
 
-                _IStatusEvents_SinkHelper helper;
-                helper = new _IStatusEvents_SinkHelper();
-                int i;
-                m_ConnectionPoint.Advise(helper, out i);
-                helper.m_dwCookie = i;
+                _IStatusEvents_SinkHelper helper = new _IStatusEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_OnTaskNameDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -442,8 +417,7 @@ namespace HPQUTILLib
                 {
                     do
                     {
-                        _IStatusEvents_SinkHelper helper;
-                        helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        _IStatusEvents_SinkHelper helper = (_IStatusEvents_SinkHelper)m_aEventSinkHelpers[i];
                         if (helper.m_OnTaskNameDelegate != null
                             && helper.m_OnTaskNameDelegate.Equals(handler) == true)
                         {

@@ -25,8 +25,7 @@ namespace HPQUTILLib
                     {
                         do
                         {
-                            _IUiConnectionEvents_SinkHelper helper;
-                            helper = (_IUiConnectionEvents_SinkHelper)m_aEventSinkHelpers[i];
+                            _IUiConnectionEvents_SinkHelper helper = (_IUiConnectionEvents_SinkHelper)m_aEventSinkHelpers[i];
                             m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                             i++;
                         }

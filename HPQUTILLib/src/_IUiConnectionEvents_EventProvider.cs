@@ -17,11 +17,9 @@ namespace HPQUTILLib
         /// </summary>
         private void Init()
         {
-            UCOMIConnectionPoint tmp;
             Guid g = new Guid(new byte[] {0xcb, 0x23, 0x8, 0x28, 0xec, 0x53, 0xb9, 0x46, 
                                               0x8f, 0x7a, 0xc9, 0x26, 0x81, 0x9c, 0xce, 0xe1});
-            m_ConnectionPointContainer.FindConnectionPoint(ref g, out tmp);
-            m_ConnectionPoint = (UCOMIConnectionPoint)tmp;
+            m_ConnectionPointContainer.FindConnectionPoint(ref g, out m_ConnectionPoint);
             m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -40,11 +38,8 @@ namespace HPQUTILLib
                     this.Init();
                 }
 
-                _IUiConnectionEvents_SinkHelper helper;
-                helper = new _IUiConnectionEvents_SinkHelper();
-                int i;
-                m_ConnectionPoint.Advise(helper, out i);
-                helper.m_dwCookie = i;
+                _IUiConnectionEvents_SinkHelper helper = new _IUiConnectionEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_MessageEventDelegate = handler;
                 m_aEventSinkHelpers.Add(helper);
             }
@@ -70,8 +65,7 @@ namespace HPQUTILLib
                 {
                     do
                     {
-                        _IUiConnectionEvents_SinkHelper helper;
-                        helper = (_IUiConnectionEvents_SinkHelper)m_aEventSinkHelpers[i];
+                        _IUiConnectionEvents_SinkHelper helper = (_IUiConnectionEvents_SinkHelper)m_aEventSinkHelpers[i];
                         if (helper.m_MessageEventDelegate != null
                             && helper.m_MessageEventDelegate.Equals(handler) == true)
                         {
