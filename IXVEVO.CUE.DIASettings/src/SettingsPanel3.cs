@@ -95,7 +95,7 @@ namespace IXVEVO.CUE.DIASettings
             _newNameField.Text = Options.GetOption(DiaSettingsForm._deviceID, "RenameBase", "");
             // The stored counter must lie within the control's 0 to 999 range, or setting Value
             // throws.
-            _renameCounter.Value = (decimal)int.Parse(Options.GetOption(DiaSettingsForm._deviceID, "RenameCounter", "0"));
+            _renameCounter.Value = int.Parse(Options.GetOption(DiaSettingsForm._deviceID, "RenameCounter", "0"));
 
             UI.LoadCheck("Rename", _renameCheckBox, false);
             // Called directly because CheckedChanged fires only on a change, so an unchanged box
@@ -114,7 +114,7 @@ namespace IXVEVO.CUE.DIASettings
                 // only save if something is set
                 Options.SetOption(DiaSettingsForm._deviceID, "UnloadSubdirectory", _customSubfolderText);
             }
-            Options.SetOption(DiaSettingsForm._deviceID, "RenameCounter", _renameCounter.Value.ToString()); ;
+            Options.SetOption(DiaSettingsForm._deviceID, "RenameCounter", _renameCounter.Value.ToString());
             Options.SetOption(DiaSettingsForm._deviceID, "RenameBase", _newNameField.Text);
             UI.SaveCheck("Rename", _renameCheckBox);
             // Runs after the values are written, so it only refreshes the date label and
