@@ -75,7 +75,6 @@ namespace ZendaLin
 
     private static void WriteDebugFile(string fileName, Exception e, string email)
     {
-      string stmp = string.Format("Please email this file to '{0}'.",email);
       TextWriter tw = new StreamWriter(fileName);
       tw.WriteLine("Congratulations you have found a defect in the Image Transfer software.");
       tw.WriteLine("");
@@ -89,7 +88,7 @@ namespace ZendaLin
       tw.WriteLine("");
       tw.WriteLine("");
       tw.WriteLine("A fatal program error has occurred.");
-      tw.WriteLine(stmp);
+      tw.WriteLine(string.Format("Please email this file to '{0}'.",email));
       tw.WriteLine("");
       tw.WriteLine("Error Message: " + e.Message);
       tw.WriteLine("");

@@ -55,9 +55,9 @@ namespace ZendaLin
       set{_matchContent=value;}
     }
 
-    public int IsNewer(string _path){
+    public int IsNewer(string path){
       System.DateTime t1 = File.GetLastWriteTime(FullPath);
-      System.DateTime t2 = File.GetLastWriteTime(_path);
+      System.DateTime t2 = File.GetLastWriteTime(path);
       // Positive when this file was written later than the given path, negative when earlier, zero
       // when equal.
       return t1.CompareTo(t2);
@@ -115,7 +115,7 @@ namespace ZendaLin
     }
 
     private int  FileHash(string file){
-      int   length=0;
+      int   sum=0;
       byte[] bits;
       using(FileStream fs=new FileStream(file,FileMode.Open,FileAccess.Read,FileShare.Read)){
         long len=fs.Length;
@@ -125,8 +125,8 @@ namespace ZendaLin
       // Plain byte sum: bytes 1, 2, 3 give 6, and any reordering of the same bytes gives the same
       // value.
       foreach(byte b in bits)
-        length+=(int)b;
-      return length;
+        sum+=b;
+      return sum;
     }
 
     public int CompareTo(object other){

@@ -78,14 +78,14 @@ namespace ZendaLin {
 		}
 
 		/// <summary>
-		/// x is a zero-based index into Controls. Values at or past Count throw here.
+		/// index is a zero-based index into Controls. Values at or past Count throw here.
 		/// </summary>
-		public void SelectThumbnail(int x) {
-			if (x >= this.Controls.Count) {
+		public void SelectThumbnail(int index) {
+			if (index >= this.Controls.Count) {
 				throw new Exception ("ZendaLin.Gallery.SelectThumbnail");
 			}
 			// Every child control must be a PictureControl. Any other child makes this cast throw.
-			PictureControl thumbnail = (PictureControl)this.Controls[x];
+			PictureControl thumbnail = (PictureControl)this.Controls[index];
 			Log.Append("Gallery", "SelectThumbnail (" + thumbnail.Path + ")");
 			thumbnail.ToggleSelection();
 		}

@@ -150,9 +150,9 @@ namespace ZendaLin {
 
 		[Test]
 		public void TestAutoRun () {
-			GalleryWindow GW = new GalleryWindow(false);
-			GW.Automate();
-			Application.Run(GW);
+			GalleryWindow window = new GalleryWindow(false);
+			window.Automate();
+			Application.Run(window);
 		}
 
 		public void Automate () {
@@ -203,13 +203,13 @@ namespace ZendaLin {
 		/// </summary>
 		public void SelectThumbnailsTest () {
 			int expectedNumImages = Test.NumImages;
-			int imageCounter = (expectedNumImages*2);
-			Assert.AreEqual (imageCounter, gallery.Count, "Added thumbnails");
+			int expectedThumbnails = expectedNumImages*2;
+			Assert.AreEqual (expectedThumbnails, gallery.Count, "Added thumbnails");
 			for (int i=0; i<2; i++) 
 				gallery.SelectThumbnail(i);
 			Assert.AreEqual (2, gallery.SelectedCount, "Selected thumbnails");
 			gallery.SelectAllThumbnails();
-			Assert.AreEqual(imageCounter, gallery.SelectedCount, "Selected thumbnails");
+			Assert.AreEqual(expectedThumbnails, gallery.SelectedCount, "Selected thumbnails");
 		}
 
 		[Test]

@@ -238,10 +238,8 @@ namespace ZendaLin {
 		/// <returns></returns>
 		private static ImageCodecInfo EncoderInfo(string mimeType) {
 			// Returns the first encoder with an exact MIME type match, or null if there is none.
-			int j;
-			ImageCodecInfo[] encoders;
-			encoders = ImageCodecInfo.GetImageEncoders();
-			for (j = 0; j < encoders.Length; ++j) {
+			ImageCodecInfo[] encoders = ImageCodecInfo.GetImageEncoders();
+			for (int j = 0; j < encoders.Length; ++j) {
 					if (encoders[j].MimeType == mimeType) return encoders[j];
 			}
 			return null;

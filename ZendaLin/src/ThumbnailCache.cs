@@ -14,17 +14,17 @@ namespace ZendaLin {
 		}
 
 		public static String Thumbnail(String path, int width, int height) {
-			String bigPath = ThumbnailFileName(path);			
+			String thumbnailPath = ThumbnailFileName(path);			
 
-			Log.Append("ThumbnailCache", "Thumbnail (" + bigPath + ")");
+			Log.Append("ThumbnailCache", "Thumbnail (" + thumbnailPath + ")");
 
 			// The cache is keyed by source path only: an existing thumbnail is reused whatever
 			// size is asked for.
-			if(!File.Exists(bigPath)) {
+			if(!File.Exists(thumbnailPath)) {
 				try {
-					PhotoImage.DownSample(path, bigPath, width, height, JpegQuality);
+					PhotoImage.DownSample(path, thumbnailPath, width, height, JpegQuality);
 
-					return bigPath;
+					return thumbnailPath;
 				}
 				catch(Exception) {};
 
@@ -36,10 +36,10 @@ namespace ZendaLin {
 				// do not retry the source.
 				pi.ImageData = PictureControl.ArtworkBadImage;
 				
-				pi.Save(bigPath);
+				pi.Save(thumbnailPath);
 			}
 
-			return bigPath;
+			return thumbnailPath;
 		}
 
 		public static void Clear() {
@@ -76,16 +76,16 @@ namespace ZendaLin {
 
 			Log.Append("ThumbnailCache", "TestDownSampling (" + path + ")");
 
-			String bigPath = ThumbnailFileName(path);
+			String thumbnailPath = ThumbnailFileName(path);
 
 			// Deleted so Thumbnail has to downsample rather than reuse the cache.
-			if(File.Exists(bigPath)) {
-				File.Delete(bigPath);
+			if(File.Exists(thumbnailPath)) {
+				File.Delete(thumbnailPath);
 			}
-			bigPath = Thumbnail(path, 100);
+			thumbnailPath = Thumbnail(path, 100);
 			
 			// Opening the result checks that the thumbnail is a readable image.
-			PhotoImage pi = new PhotoImage(bigPath);
+			PhotoImage pi = new PhotoImage(thumbnailPath);
 		}
 	}
 }
