@@ -110,7 +110,7 @@ namespace Tests
 			Clear(typeof(ButtonPanel), null, "HelpEvent", "SettingsEvent", "BackEvent", "NextEvent", "CancelEvent");
 			Clear(typeof(KeywordPanel), null, "_selections");
 			Clear(typeof(FileNameMapping), null, "_instance");
-			Clear(typeof(ProgressViewPanel), null, "i");
+			Clear(typeof(ProgressViewPanel), null, "_allDone");
 			VeltaTro.MpvWriter.GetPanoFiles().Clear();
 			PrintCopiesList.Instance.Clear();
 			Intent.SnapfishTransfer = false;

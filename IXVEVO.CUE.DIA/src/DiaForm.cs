@@ -521,65 +521,65 @@ namespace IXVEVO.CUE.DIA
       // 
       // buttonPanel1
       // 
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).AccessibleDescription = resources.GetString("buttonPanel1.AccessibleDescription");
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).AccessibleName = resources.GetString("buttonPanel1.AccessibleName");
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("buttonPanel1.Anchor")));
-      ((System.Windows.Forms.ScrollableControl)(this.buttonPanel1)).AutoScroll = ((bool)(resources.GetObject("buttonPanel1.AutoScroll")));
-      ((System.Windows.Forms.ScrollableControl)(this.buttonPanel1)).AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("buttonPanel1.AutoScrollMargin")));
-      ((System.Windows.Forms.ScrollableControl)(this.buttonPanel1)).AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("buttonPanel1.AutoScrollMinSize")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).BackColor = System.Drawing.SystemColors.Control;
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).BackgroundImage = ((System.Drawing.Image)(resources.GetObject("buttonPanel1.BackgroundImage")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("buttonPanel1.Dock")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Enabled = ((bool)(resources.GetObject("buttonPanel1.Enabled")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Font = ((System.Drawing.Font)(resources.GetObject("buttonPanel1.Font")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("buttonPanel1.ImeMode")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Location = ((System.Drawing.Point)(resources.GetObject("buttonPanel1.Location")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Name = "buttonPanel1";
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("buttonPanel1.RightToLeft")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Size = ((System.Drawing.Size)(resources.GetObject("buttonPanel1.Size")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).TabIndex = ((int)(resources.GetObject("buttonPanel1.TabIndex")));
-      ((System.Windows.Forms.Control)(this.buttonPanel1)).Visible = ((bool)(resources.GetObject("buttonPanel1.Visible")));
+      this.buttonPanel1.AccessibleDescription = resources.GetString("buttonPanel1.AccessibleDescription");
+      this.buttonPanel1.AccessibleName = resources.GetString("buttonPanel1.AccessibleName");
+      this.buttonPanel1.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("buttonPanel1.Anchor")));
+      this.buttonPanel1.AutoScroll = ((bool)(resources.GetObject("buttonPanel1.AutoScroll")));
+      this.buttonPanel1.AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("buttonPanel1.AutoScrollMargin")));
+      this.buttonPanel1.AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("buttonPanel1.AutoScrollMinSize")));
+      this.buttonPanel1.BackColor = System.Drawing.SystemColors.Control;
+      this.buttonPanel1.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("buttonPanel1.BackgroundImage")));
+      this.buttonPanel1.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("buttonPanel1.Dock")));
+      this.buttonPanel1.Enabled = ((bool)(resources.GetObject("buttonPanel1.Enabled")));
+      this.buttonPanel1.Font = ((System.Drawing.Font)(resources.GetObject("buttonPanel1.Font")));
+      this.buttonPanel1.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("buttonPanel1.ImeMode")));
+      this.buttonPanel1.Location = ((System.Drawing.Point)(resources.GetObject("buttonPanel1.Location")));
+      this.buttonPanel1.Name = "buttonPanel1";
+      this.buttonPanel1.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("buttonPanel1.RightToLeft")));
+      this.buttonPanel1.Size = ((System.Drawing.Size)(resources.GetObject("buttonPanel1.Size")));
+      this.buttonPanel1.TabIndex = ((int)(resources.GetObject("buttonPanel1.TabIndex")));
+      this.buttonPanel1.Visible = ((bool)(resources.GetObject("buttonPanel1.Visible")));
       // 
       // headerPanel1
       // 
-      ((System.Windows.Forms.Control)(this.headerPanel1)).AccessibleDescription = resources.GetString("headerPanel1.AccessibleDescription");
-      ((System.Windows.Forms.Control)(this.headerPanel1)).AccessibleName = resources.GetString("headerPanel1.AccessibleName");
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("headerPanel1.Anchor")));
-      ((System.Windows.Forms.ScrollableControl)(this.headerPanel1)).AutoScroll = ((bool)(resources.GetObject("headerPanel1.AutoScroll")));
-      ((System.Windows.Forms.ScrollableControl)(this.headerPanel1)).AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("headerPanel1.AutoScrollMargin")));
-      ((System.Windows.Forms.ScrollableControl)(this.headerPanel1)).AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("headerPanel1.AutoScrollMinSize")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).BackgroundImage = ((System.Drawing.Image)(resources.GetObject("headerPanel1.BackgroundImage")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("headerPanel1.Dock")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Enabled = ((bool)(resources.GetObject("headerPanel1.Enabled")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Font = ((System.Drawing.Font)(resources.GetObject("headerPanel1.Font")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("headerPanel1.ImeMode")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Location = ((System.Drawing.Point)(resources.GetObject("headerPanel1.Location")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Name = "headerPanel1";
-      ((System.Windows.Forms.Control)(this.headerPanel1)).RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("headerPanel1.RightToLeft")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Size = ((System.Drawing.Size)(resources.GetObject("headerPanel1.Size")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).TabIndex = ((int)(resources.GetObject("headerPanel1.TabIndex")));
-      ((System.Windows.Forms.Control)(this.headerPanel1)).Visible = ((bool)(resources.GetObject("headerPanel1.Visible")));
+      this.headerPanel1.AccessibleDescription = resources.GetString("headerPanel1.AccessibleDescription");
+      this.headerPanel1.AccessibleName = resources.GetString("headerPanel1.AccessibleName");
+      this.headerPanel1.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("headerPanel1.Anchor")));
+      this.headerPanel1.AutoScroll = ((bool)(resources.GetObject("headerPanel1.AutoScroll")));
+      this.headerPanel1.AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("headerPanel1.AutoScrollMargin")));
+      this.headerPanel1.AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("headerPanel1.AutoScrollMinSize")));
+      this.headerPanel1.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("headerPanel1.BackgroundImage")));
+      this.headerPanel1.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("headerPanel1.Dock")));
+      this.headerPanel1.Enabled = ((bool)(resources.GetObject("headerPanel1.Enabled")));
+      this.headerPanel1.Font = ((System.Drawing.Font)(resources.GetObject("headerPanel1.Font")));
+      this.headerPanel1.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("headerPanel1.ImeMode")));
+      this.headerPanel1.Location = ((System.Drawing.Point)(resources.GetObject("headerPanel1.Location")));
+      this.headerPanel1.Name = "headerPanel1";
+      this.headerPanel1.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("headerPanel1.RightToLeft")));
+      this.headerPanel1.Size = ((System.Drawing.Size)(resources.GetObject("headerPanel1.Size")));
+      this.headerPanel1.TabIndex = ((int)(resources.GetObject("headerPanel1.TabIndex")));
+      this.headerPanel1.Visible = ((bool)(resources.GetObject("headerPanel1.Visible")));
       // 
       // centerPanel1
       // 
-      ((System.Windows.Forms.Control)(this.centerPanel1)).AccessibleDescription = resources.GetString("centerPanel1.AccessibleDescription");
-      ((System.Windows.Forms.Control)(this.centerPanel1)).AccessibleName = resources.GetString("centerPanel1.AccessibleName");
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("centerPanel1.Anchor")));
-      ((System.Windows.Forms.ScrollableControl)(this.centerPanel1)).AutoScroll = ((bool)(resources.GetObject("centerPanel1.AutoScroll")));
-      ((System.Windows.Forms.ScrollableControl)(this.centerPanel1)).AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("centerPanel1.AutoScrollMargin")));
-      ((System.Windows.Forms.ScrollableControl)(this.centerPanel1)).AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("centerPanel1.AutoScrollMinSize")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).BackColor = System.Drawing.SystemColors.Window;
-      ((System.Windows.Forms.Control)(this.centerPanel1)).BackgroundImage = ((System.Drawing.Image)(resources.GetObject("centerPanel1.BackgroundImage")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("centerPanel1.Dock")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Enabled = ((bool)(resources.GetObject("centerPanel1.Enabled")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Font = ((System.Drawing.Font)(resources.GetObject("centerPanel1.Font")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("centerPanel1.ImeMode")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Location = ((System.Drawing.Point)(resources.GetObject("centerPanel1.Location")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Name = "centerPanel1";
-      ((System.Windows.Forms.Control)(this.centerPanel1)).RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("centerPanel1.RightToLeft")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Size = ((System.Drawing.Size)(resources.GetObject("centerPanel1.Size")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).TabIndex = ((int)(resources.GetObject("centerPanel1.TabIndex")));
-      ((System.Windows.Forms.Control)(this.centerPanel1)).Visible = ((bool)(resources.GetObject("centerPanel1.Visible")));
+      this.centerPanel1.AccessibleDescription = resources.GetString("centerPanel1.AccessibleDescription");
+      this.centerPanel1.AccessibleName = resources.GetString("centerPanel1.AccessibleName");
+      this.centerPanel1.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("centerPanel1.Anchor")));
+      this.centerPanel1.AutoScroll = ((bool)(resources.GetObject("centerPanel1.AutoScroll")));
+      this.centerPanel1.AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("centerPanel1.AutoScrollMargin")));
+      this.centerPanel1.AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("centerPanel1.AutoScrollMinSize")));
+      this.centerPanel1.BackColor = System.Drawing.SystemColors.Window;
+      this.centerPanel1.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("centerPanel1.BackgroundImage")));
+      this.centerPanel1.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("centerPanel1.Dock")));
+      this.centerPanel1.Enabled = ((bool)(resources.GetObject("centerPanel1.Enabled")));
+      this.centerPanel1.Font = ((System.Drawing.Font)(resources.GetObject("centerPanel1.Font")));
+      this.centerPanel1.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("centerPanel1.ImeMode")));
+      this.centerPanel1.Location = ((System.Drawing.Point)(resources.GetObject("centerPanel1.Location")));
+      this.centerPanel1.Name = "centerPanel1";
+      this.centerPanel1.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("centerPanel1.RightToLeft")));
+      this.centerPanel1.Size = ((System.Drawing.Size)(resources.GetObject("centerPanel1.Size")));
+      this.centerPanel1.TabIndex = ((int)(resources.GetObject("centerPanel1.TabIndex")));
+      this.centerPanel1.Visible = ((bool)(resources.GetObject("centerPanel1.Visible")));
       // 
       // DiaForm
       // 

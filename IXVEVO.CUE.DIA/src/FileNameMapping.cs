@@ -64,15 +64,15 @@ public class FileNameMapping
         if (_instance == null)
           _instance = new FileNameMapping();
 
-        Hashtable t = _instance.fileMap;
+        Hashtable fileMap = _instance.fileMap;
         // A null camera name throws here.
-        string    k = cameraName.ToUpper();
+        string upperCameraName = cameraName.ToUpper();
 
         // This is a linear scan. If several PC names share one camera name, which one is returned
         // is not fixed. With no match the result is null.
-        foreach( string key in t.Keys )
+        foreach( string key in fileMap.Keys )
         {
-            if ( (string) t[ key ] == k )
+            if ( (string) fileMap[ key ] == upperCameraName )
             {
                 pcName = key;
                 break;
@@ -90,7 +90,6 @@ public class FileNameMapping
         if (_instance == null)
           _instance = new FileNameMapping();
 
-        Hashtable t = _instance.fileMap;
         if ( !_instance.fileMap.ContainsKey( oldName ) )
           throw new System.Exception( "Renaming a non-existant file " + oldName );
 

@@ -36,7 +36,7 @@ namespace IXVEVO.CUE.DIA
             // constructor returns early, so the checkbox, button styling and list are left unset.
             try
             {
-                string[] x = IXVEVO.CUE.Gallery.ImageManager.UnloaderIntegration.KeywordAccess.Instance.AllKeywords;
+                string[] keywords = IXVEVO.CUE.Gallery.ImageManager.UnloaderIntegration.KeywordAccess.Instance.AllKeywords;
             }
             catch
             {
@@ -83,9 +83,9 @@ namespace IXVEVO.CUE.DIA
 
                 // In XPath, a file with no status element fails the != test, so it is skipped
                 // along with files whose status is 'found'.
-                foreach (System.Xml.XmlNode altNode in doc.SelectNodes("fileInfo/file[status!='found']/pcpath"))
+                foreach (System.Xml.XmlNode pathNode in doc.SelectNodes("fileInfo/file[status!='found']/pcpath"))
                 {
-                    string file = altNode.InnerText;
+                    string file = pathNode.InnerText;
                     string keys = string.Join(",", _selections);
                     ZendaLin.Log.Append("KeywordPanel", string.Format("ApplyKeywords {0} :{1}", file, keys));
                     IXVEVO.CUE.Gallery.ImageManager.UnloaderIntegration.KeywordAccess.Instance.ApplyKeywords(file, _selections);
@@ -107,7 +107,7 @@ namespace IXVEVO.CUE.DIA
         }
 
 
-        private void button1_Click(object sender, System.EventArgs e)
+        private void buttonEdit_Click(object sender, System.EventArgs e)
         {
             if (!_available) { return; }
 
@@ -172,99 +172,99 @@ namespace IXVEVO.CUE.DIA
 			// 
 			// _checkedListBox
 			// 
-			((System.Windows.Forms.Control)(this._checkedListBox)).AccessibleDescription = resources.GetString("_checkedListBox.AccessibleDescription");
-			((System.Windows.Forms.Control)(this._checkedListBox)).AccessibleName = resources.GetString("_checkedListBox.AccessibleName");
-			((System.Windows.Forms.Control)(this._checkedListBox)).Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("_checkedListBox.Anchor")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).BackgroundImage = ((System.Drawing.Image)(resources.GetObject("_checkedListBox.BackgroundImage")));
+			this._checkedListBox.AccessibleDescription = resources.GetString("_checkedListBox.AccessibleDescription");
+			this._checkedListBox.AccessibleName = resources.GetString("_checkedListBox.AccessibleName");
+			this._checkedListBox.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("_checkedListBox.Anchor")));
+			this._checkedListBox.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("_checkedListBox.BackgroundImage")));
 			this._checkedListBox.CheckOnClick = true;
-			((System.Windows.Forms.ListBox)(this._checkedListBox)).ColumnWidth = ((int)(resources.GetObject("_checkedListBox.ColumnWidth")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("_checkedListBox.Dock")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).Enabled = ((bool)(resources.GetObject("_checkedListBox.Enabled")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).Font = ((System.Drawing.Font)(resources.GetObject("_checkedListBox.Font")));
-			((System.Windows.Forms.ListBox)(this._checkedListBox)).HorizontalExtent = ((int)(resources.GetObject("_checkedListBox.HorizontalExtent")));
-			((System.Windows.Forms.ListBox)(this._checkedListBox)).HorizontalScrollbar = ((bool)(resources.GetObject("_checkedListBox.HorizontalScrollbar")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("_checkedListBox.ImeMode")));
-			((System.Windows.Forms.ListBox)(this._checkedListBox)).IntegralHeight = ((bool)(resources.GetObject("_checkedListBox.IntegralHeight")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).Location = ((System.Drawing.Point)(resources.GetObject("_checkedListBox.Location")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).Name = "_checkedListBox";
-			((System.Windows.Forms.Control)(this._checkedListBox)).RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("_checkedListBox.RightToLeft")));
-			((System.Windows.Forms.ListBox)(this._checkedListBox)).ScrollAlwaysVisible = ((bool)(resources.GetObject("_checkedListBox.ScrollAlwaysVisible")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).Size = ((System.Drawing.Size)(resources.GetObject("_checkedListBox.Size")));
-			((System.Windows.Forms.Control)(this._checkedListBox)).TabIndex = ((int)(resources.GetObject("_checkedListBox.TabIndex")));
+			this._checkedListBox.ColumnWidth = ((int)(resources.GetObject("_checkedListBox.ColumnWidth")));
+			this._checkedListBox.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("_checkedListBox.Dock")));
+			this._checkedListBox.Enabled = ((bool)(resources.GetObject("_checkedListBox.Enabled")));
+			this._checkedListBox.Font = ((System.Drawing.Font)(resources.GetObject("_checkedListBox.Font")));
+			this._checkedListBox.HorizontalExtent = ((int)(resources.GetObject("_checkedListBox.HorizontalExtent")));
+			this._checkedListBox.HorizontalScrollbar = ((bool)(resources.GetObject("_checkedListBox.HorizontalScrollbar")));
+			this._checkedListBox.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("_checkedListBox.ImeMode")));
+			this._checkedListBox.IntegralHeight = ((bool)(resources.GetObject("_checkedListBox.IntegralHeight")));
+			this._checkedListBox.Location = ((System.Drawing.Point)(resources.GetObject("_checkedListBox.Location")));
+			this._checkedListBox.Name = "_checkedListBox";
+			this._checkedListBox.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("_checkedListBox.RightToLeft")));
+			this._checkedListBox.ScrollAlwaysVisible = ((bool)(resources.GetObject("_checkedListBox.ScrollAlwaysVisible")));
+			this._checkedListBox.Size = ((System.Drawing.Size)(resources.GetObject("_checkedListBox.Size")));
+			this._checkedListBox.TabIndex = ((int)(resources.GetObject("_checkedListBox.TabIndex")));
 			this._checkedListBox.ThreeDCheckBoxes = true;
-			((System.Windows.Forms.Control)(this._checkedListBox)).Visible = ((bool)(resources.GetObject("_checkedListBox.Visible")));
+			this._checkedListBox.Visible = ((bool)(resources.GetObject("_checkedListBox.Visible")));
 			this._checkedListBox.SelectedValueChanged += new System.EventHandler(this.OnSelectionChange);
 			this._checkedListBox.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.OnItemCheck);
 			// 
 			// _buttonEdit
 			// 
-			((System.Windows.Forms.Control)(this._buttonEdit)).AccessibleDescription = resources.GetString("_buttonEdit.AccessibleDescription");
-			((System.Windows.Forms.Control)(this._buttonEdit)).AccessibleName = resources.GetString("_buttonEdit.AccessibleName");
-			((System.Windows.Forms.Control)(this._buttonEdit)).Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("_buttonEdit.Anchor")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).BackColor = System.Drawing.SystemColors.InactiveCaptionText;
-			((System.Windows.Forms.Control)(this._buttonEdit)).BackgroundImage = ((System.Drawing.Image)(resources.GetObject("_buttonEdit.BackgroundImage")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("_buttonEdit.Dock")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Enabled = ((bool)(resources.GetObject("_buttonEdit.Enabled")));
-			((System.Windows.Forms.ButtonBase)(this._buttonEdit)).FlatStyle = ((System.Windows.Forms.FlatStyle)(resources.GetObject("_buttonEdit.FlatStyle")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Font = ((System.Drawing.Font)(resources.GetObject("_buttonEdit.Font")));
-			((System.Windows.Forms.ButtonBase)(this._buttonEdit)).Image = ((System.Drawing.Image)(resources.GetObject("_buttonEdit.Image")));
-			((System.Windows.Forms.ButtonBase)(this._buttonEdit)).ImageAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_buttonEdit.ImageAlign")));
-			((System.Windows.Forms.ButtonBase)(this._buttonEdit)).ImageIndex = ((int)(resources.GetObject("_buttonEdit.ImageIndex")));
-			((System.Windows.Forms.ButtonBase)(this._buttonEdit)).ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("_buttonEdit.ImeMode")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Location = ((System.Drawing.Point)(resources.GetObject("_buttonEdit.Location")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Name = "_buttonEdit";
-			((System.Windows.Forms.Control)(this._buttonEdit)).RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("_buttonEdit.RightToLeft")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Size = ((System.Drawing.Size)(resources.GetObject("_buttonEdit.Size")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).TabIndex = ((int)(resources.GetObject("_buttonEdit.TabIndex")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Text = resources.GetString("_buttonEdit.Text");
-			((System.Windows.Forms.ButtonBase)(this._buttonEdit)).TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_buttonEdit.TextAlign")));
-			((System.Windows.Forms.Control)(this._buttonEdit)).Visible = ((bool)(resources.GetObject("_buttonEdit.Visible")));
-			this._buttonEdit.Click += new System.EventHandler(this.button1_Click);
+			this._buttonEdit.AccessibleDescription = resources.GetString("_buttonEdit.AccessibleDescription");
+			this._buttonEdit.AccessibleName = resources.GetString("_buttonEdit.AccessibleName");
+			this._buttonEdit.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("_buttonEdit.Anchor")));
+			this._buttonEdit.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
+			this._buttonEdit.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("_buttonEdit.BackgroundImage")));
+			this._buttonEdit.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("_buttonEdit.Dock")));
+			this._buttonEdit.Enabled = ((bool)(resources.GetObject("_buttonEdit.Enabled")));
+			this._buttonEdit.FlatStyle = ((System.Windows.Forms.FlatStyle)(resources.GetObject("_buttonEdit.FlatStyle")));
+			this._buttonEdit.Font = ((System.Drawing.Font)(resources.GetObject("_buttonEdit.Font")));
+			this._buttonEdit.Image = ((System.Drawing.Image)(resources.GetObject("_buttonEdit.Image")));
+			this._buttonEdit.ImageAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_buttonEdit.ImageAlign")));
+			this._buttonEdit.ImageIndex = ((int)(resources.GetObject("_buttonEdit.ImageIndex")));
+			this._buttonEdit.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("_buttonEdit.ImeMode")));
+			this._buttonEdit.Location = ((System.Drawing.Point)(resources.GetObject("_buttonEdit.Location")));
+			this._buttonEdit.Name = "_buttonEdit";
+			this._buttonEdit.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("_buttonEdit.RightToLeft")));
+			this._buttonEdit.Size = ((System.Drawing.Size)(resources.GetObject("_buttonEdit.Size")));
+			this._buttonEdit.TabIndex = ((int)(resources.GetObject("_buttonEdit.TabIndex")));
+			this._buttonEdit.Text = resources.GetString("_buttonEdit.Text");
+			this._buttonEdit.TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_buttonEdit.TextAlign")));
+			this._buttonEdit.Visible = ((bool)(resources.GetObject("_buttonEdit.Visible")));
+			this._buttonEdit.Click += new System.EventHandler(this.buttonEdit_Click);
 			// 
 			// _checkBoxPromptMe
 			// 
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).AccessibleDescription = resources.GetString("_checkBoxPromptMe.AccessibleDescription");
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).AccessibleName = resources.GetString("_checkBoxPromptMe.AccessibleName");
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("_checkBoxPromptMe.Anchor")));
+			this._checkBoxPromptMe.AccessibleDescription = resources.GetString("_checkBoxPromptMe.AccessibleDescription");
+			this._checkBoxPromptMe.AccessibleName = resources.GetString("_checkBoxPromptMe.AccessibleName");
+			this._checkBoxPromptMe.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("_checkBoxPromptMe.Anchor")));
 			this._checkBoxPromptMe.Appearance = ((System.Windows.Forms.Appearance)(resources.GetObject("_checkBoxPromptMe.Appearance")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).BackgroundImage = ((System.Drawing.Image)(resources.GetObject("_checkBoxPromptMe.BackgroundImage")));
+			this._checkBoxPromptMe.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("_checkBoxPromptMe.BackgroundImage")));
 			this._checkBoxPromptMe.CheckAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_checkBoxPromptMe.CheckAlign")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("_checkBoxPromptMe.Dock")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Enabled = ((bool)(resources.GetObject("_checkBoxPromptMe.Enabled")));
-			((System.Windows.Forms.ButtonBase)(this._checkBoxPromptMe)).FlatStyle = ((System.Windows.Forms.FlatStyle)(resources.GetObject("_checkBoxPromptMe.FlatStyle")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Font = ((System.Drawing.Font)(resources.GetObject("_checkBoxPromptMe.Font")));
-			((System.Windows.Forms.ButtonBase)(this._checkBoxPromptMe)).Image = ((System.Drawing.Image)(resources.GetObject("_checkBoxPromptMe.Image")));
-			((System.Windows.Forms.ButtonBase)(this._checkBoxPromptMe)).ImageAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_checkBoxPromptMe.ImageAlign")));
-			((System.Windows.Forms.ButtonBase)(this._checkBoxPromptMe)).ImageIndex = ((int)(resources.GetObject("_checkBoxPromptMe.ImageIndex")));
-			((System.Windows.Forms.ButtonBase)(this._checkBoxPromptMe)).ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("_checkBoxPromptMe.ImeMode")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Location = ((System.Drawing.Point)(resources.GetObject("_checkBoxPromptMe.Location")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Name = "_checkBoxPromptMe";
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("_checkBoxPromptMe.RightToLeft")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Size = ((System.Drawing.Size)(resources.GetObject("_checkBoxPromptMe.Size")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).TabIndex = ((int)(resources.GetObject("_checkBoxPromptMe.TabIndex")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Text = resources.GetString("_checkBoxPromptMe.Text");
-			((System.Windows.Forms.ButtonBase)(this._checkBoxPromptMe)).TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_checkBoxPromptMe.TextAlign")));
-			((System.Windows.Forms.Control)(this._checkBoxPromptMe)).Visible = ((bool)(resources.GetObject("_checkBoxPromptMe.Visible")));
+			this._checkBoxPromptMe.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("_checkBoxPromptMe.Dock")));
+			this._checkBoxPromptMe.Enabled = ((bool)(resources.GetObject("_checkBoxPromptMe.Enabled")));
+			this._checkBoxPromptMe.FlatStyle = ((System.Windows.Forms.FlatStyle)(resources.GetObject("_checkBoxPromptMe.FlatStyle")));
+			this._checkBoxPromptMe.Font = ((System.Drawing.Font)(resources.GetObject("_checkBoxPromptMe.Font")));
+			this._checkBoxPromptMe.Image = ((System.Drawing.Image)(resources.GetObject("_checkBoxPromptMe.Image")));
+			this._checkBoxPromptMe.ImageAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_checkBoxPromptMe.ImageAlign")));
+			this._checkBoxPromptMe.ImageIndex = ((int)(resources.GetObject("_checkBoxPromptMe.ImageIndex")));
+			this._checkBoxPromptMe.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("_checkBoxPromptMe.ImeMode")));
+			this._checkBoxPromptMe.Location = ((System.Drawing.Point)(resources.GetObject("_checkBoxPromptMe.Location")));
+			this._checkBoxPromptMe.Name = "_checkBoxPromptMe";
+			this._checkBoxPromptMe.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("_checkBoxPromptMe.RightToLeft")));
+			this._checkBoxPromptMe.Size = ((System.Drawing.Size)(resources.GetObject("_checkBoxPromptMe.Size")));
+			this._checkBoxPromptMe.TabIndex = ((int)(resources.GetObject("_checkBoxPromptMe.TabIndex")));
+			this._checkBoxPromptMe.Text = resources.GetString("_checkBoxPromptMe.Text");
+			this._checkBoxPromptMe.TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("_checkBoxPromptMe.TextAlign")));
+			this._checkBoxPromptMe.Visible = ((bool)(resources.GetObject("_checkBoxPromptMe.Visible")));
 			this._checkBoxPromptMe.CheckedChanged += new System.EventHandler(this.OnPromptMe);
 			// 
 			// $this
 			// 
-			((System.Windows.Forms.Control)(this)).AccessibleDescription = resources.GetString("$this.AccessibleDescription");
-			((System.Windows.Forms.Control)(this)).AccessibleName = resources.GetString("$this.AccessibleName");
+			this.AccessibleDescription = resources.GetString("$this.AccessibleDescription");
+			this.AccessibleName = resources.GetString("$this.AccessibleName");
 			this.AutoScroll = ((bool)(resources.GetObject("$this.AutoScroll")));
 			this.AutoScrollMargin = ((System.Drawing.Size)(resources.GetObject("$this.AutoScrollMargin")));
 			this.AutoScrollMinSize = ((System.Drawing.Size)(resources.GetObject("$this.AutoScrollMinSize")));
 			this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("$this.BackgroundImage")));
-			((System.Windows.Forms.Control.ControlCollection)(this.Controls)).Add(this._checkBoxPromptMe);
-			((System.Windows.Forms.Control.ControlCollection)(this.Controls)).Add(this._buttonEdit);
-			((System.Windows.Forms.Control.ControlCollection)(this.Controls)).Add(this._checkedListBox);
-			((System.Windows.Forms.Control)(this)).Enabled = ((bool)(resources.GetObject("$this.Enabled")));
-			((System.Windows.Forms.Control)(this)).Font = ((System.Drawing.Font)(resources.GetObject("$this.Font")));
-			((System.Windows.Forms.Control)(this)).ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("$this.ImeMode")));
-			((System.Windows.Forms.Control)(this)).Location = ((System.Drawing.Point)(resources.GetObject("$this.Location")));
-			((System.Windows.Forms.Control)(this)).Name = "KeywordPanel";
+			this.Controls.Add(this._checkBoxPromptMe);
+			this.Controls.Add(this._buttonEdit);
+			this.Controls.Add(this._checkedListBox);
+			this.Enabled = ((bool)(resources.GetObject("$this.Enabled")));
+			this.Font = ((System.Drawing.Font)(resources.GetObject("$this.Font")));
+			this.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("$this.ImeMode")));
+			this.Location = ((System.Drawing.Point)(resources.GetObject("$this.Location")));
+			this.Name = "KeywordPanel";
 			this.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("$this.RightToLeft")));
-			((System.Windows.Forms.Control)(this)).Size = ((System.Drawing.Size)(resources.GetObject("$this.Size")));
+			this.Size = ((System.Drawing.Size)(resources.GetObject("$this.Size")));
 			this.ResumeLayout(false);
 
 		}

@@ -98,7 +98,7 @@ namespace IXVEVO.CUE.DIA
 			if (PrintCopiesList.GetNumCopies(cameraName) == 0)
 				PrintCopiesList.SetNumCopies(cameraName, numCopies);
 
-			((GalleryPanel)printGallery).AddThumbnail(pcName);
+			printGallery.AddThumbnail(pcName);
 		}
 		#endregion
 

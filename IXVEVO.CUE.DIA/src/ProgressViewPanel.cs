@@ -23,7 +23,7 @@ namespace IXVEVO.CUE.DIA
 		/// Backing delegate for AllDoneHandler. It is static, so subscribers apply to every panel
 		/// instance.
 		/// </summary>
-		private static AllDone i;
+		private static AllDone _allDone;
 		public static bool stopped = false;
 
 		protected Unloader unloader;
@@ -105,10 +105,10 @@ namespace IXVEVO.CUE.DIA
 		public static event AllDone AllDoneHandler
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { i += value; }
+			add { _allDone += value; }
 
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { i -= value; }
+			remove { _allDone -= value; }
 		}
 		#endregion
 
@@ -136,7 +136,7 @@ namespace IXVEVO.CUE.DIA
 			Application.Exit();
 		}
 
-		private void OnStatus(string message, bool arg)
+		private void OnStatus(string message, bool alert)
 		{
 			Log.Append("ProgressViewPanel", "OnStatus(" + message + ")");
 			statusLabel.Text = message;
@@ -174,8 +174,8 @@ namespace IXVEVO.CUE.DIA
 			progressBar1.Hide();
 			stopped = true;
 
-			if(i != null)	// if there are any subscribers
-				i();
+			if(_allDone != null)	// if there are any subscribers
+				_allDone();
 		}
 
 

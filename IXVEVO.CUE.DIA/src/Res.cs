@@ -383,8 +383,6 @@ namespace IXVEVO.CUE.DIA {
     #region Internal
 
     static string GetNumString(string id, int num) {
-      ResourceManager rm = Instance._strings;
-
       //
       // S or M format
       //
@@ -415,8 +413,6 @@ namespace IXVEVO.CUE.DIA {
 
 
     static string GetPanoString(string id, int num) {
-      ResourceManager rm = Instance._strings;
-
       //
       // S or M format
       //
@@ -458,8 +454,7 @@ namespace IXVEVO.CUE.DIA {
       // included. It is read from the assembly that contains this class.
       Stream s = Assembly.GetExecutingAssembly().GetManifestResourceStream(path);
       // GDI+ needs the stream to stay open for as long as the returned Image is in use.
-      Image i = Image.FromStream(s);
-      return i;
+      return Image.FromStream(s);
     }
 
     #endregion

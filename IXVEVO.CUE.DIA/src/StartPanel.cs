@@ -292,9 +292,9 @@ namespace IXVEVO.CUE.DIA
     _pathSelector.SaveRecentList();
 
     _settingUpdate = new MethodInvoker(UpdateSettings);
-    t = new System.Threading.Thread(new System.Threading.ThreadStart(
+    _settingsThread = new System.Threading.Thread(new System.Threading.ThreadStart(
       RunSettingsApplication));
-    t.Start();
+    _settingsThread.Start();
   } 
 
   private void StopCountDown()
@@ -303,7 +303,7 @@ namespace IXVEVO.CUE.DIA
     ButtonPanel.HideCountDown();
   }
 
-  System.Threading.Thread t;
+  System.Threading.Thread _settingsThread;
 
   private void RunSettingsApplication()
   {
@@ -328,9 +328,9 @@ namespace IXVEVO.CUE.DIA
         // null result (cancel) abandons the launch.
         while (!System.IO.File.Exists( strSettingsAppPath ))
         {
-          string strSettingsFilter = @"..\..\HpqDiaSettings\bin\CynotroDias.exe";
+          string strSettingsFileName = @"..\..\HpqDiaSettings\bin\CynotroDias.exe";
           string strSettingsDlgTitle = "Select the path for your Settings application";
-          strSettingsAppPath = AppLauncher.BrowseForApplication( strSettingsDlgTitle, strSettingsFilter );
+          strSettingsAppPath = AppLauncher.BrowseForApplication( strSettingsDlgTitle, strSettingsFileName );
 
           if (strSettingsAppPath == null)
             return;

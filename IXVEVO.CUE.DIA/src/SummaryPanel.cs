@@ -89,12 +89,12 @@ namespace IXVEVO.CUE.DIA
 
             if (writeProtected > 0)
             {
-                string device1 = DeviceSelection.CurrentDevice;
+                string currentDevice = DeviceSelection.CurrentDevice;
                 // The option is read for the current device selection, not the device name passed
                 // in. When it is off, _deleted2 keeps its resource text.
-                bool Delete = (Options.GetOption(device1, "Delete", "false") == "true");
+                bool deleteEnabled = (Options.GetOption(currentDevice, "Delete", "false") == "true");
 
-                if (Delete)
+                if (deleteEnabled)
                 {
                     _deleted2.Text = Res.StrSummaryProtected(writeProtected);
                 }

@@ -7,8 +7,8 @@ namespace IXVEVO.CUE.DIA
 	/// </summary>
 	public class UserFlow
 	{
-		// List of possible files.
-		private System.Collections.ArrayList _files = new System.Collections.ArrayList();
+		// List of the page names.
+		private System.Collections.ArrayList _pages = new System.Collections.ArrayList();
 
 		// Index to go through the above list.
 		private int _userStep = -1;
@@ -16,28 +16,28 @@ namespace IXVEVO.CUE.DIA
 		public UserFlow()
 		{
 			// The order of these names is the page order.
-			_files.Add(@"Device");
-			_files.Add(@"Start");
-			_files.Add(@"CamDate");
-			_files.Add(@"PhotoDate");
-			_files.Add(@"Progress");
-			_files.Add(@"Print");
-			_files.Add(@"Rename");
-			_files.Add(@"Panorama");
-			_files.Add(@"InstantShare");
-			_files.Add(@"DateFix");
-			_files.Add(@"Keyword");
-			_files.Add(@"ApplyKeyword");
-			_files.Add(@"Snapfish");
-			_files.Add(@"Summary");
-			_files.Add(@"ImageZone");
+			_pages.Add(@"Device");
+			_pages.Add(@"Start");
+			_pages.Add(@"CamDate");
+			_pages.Add(@"PhotoDate");
+			_pages.Add(@"Progress");
+			_pages.Add(@"Print");
+			_pages.Add(@"Rename");
+			_pages.Add(@"Panorama");
+			_pages.Add(@"InstantShare");
+			_pages.Add(@"DateFix");
+			_pages.Add(@"Keyword");
+			_pages.Add(@"ApplyKeyword");
+			_pages.Add(@"Snapfish");
+			_pages.Add(@"Summary");
+			_pages.Add(@"ImageZone");
 		}
 
 		public string PageName
 		{
 			get
 			{
-				return (string)_files[_userStep];
+				return (string)_pages[_userStep];
 			}
 		}
 
@@ -53,9 +53,9 @@ namespace IXVEVO.CUE.DIA
 			{
 				// Past the last page the index stops one past the end, so PreviousStep returns the
 				// last page; PageName throws until PreviousStep or Restart brings it back into range.
-				if( ++_userStep >= _files.Count )
+				if( ++_userStep >= _pages.Count )
 				{
-					_userStep = _files.Count;
+					_userStep = _pages.Count;
 					return null;
 				}
 				else
