@@ -30,14 +30,14 @@ namespace VeltaTro {
 
 		// 26 supported photo sizes
 		[NonSerialized]
-		public static readonly string[] PhotoSizeName = new string[26];
+		public static readonly string[] PhotoSizeName = new string[HOW_MANY_SIZES];
 
 		/// <summary>
 		/// Both size tables have 26 slots that are not filled here, so each entry holds its default
 		/// until assigned.
 		/// </summary>
 		[NonSerialized]
-		public static readonly TwoDimUnits[] PhotoSizeSize = new TwoDimUnits[26];
+		public static readonly TwoDimUnits[] PhotoSizeSize = new TwoDimUnits[HOW_MANY_SIZES];
 
 
 

@@ -285,9 +285,9 @@ namespace VeltaTro
 			foreach (XmlNode n in xmlDoc.SelectNodes("fileInfo/file"))
 			{
 				// get the camera file path
-				string pcpath = n.SelectSingleNode("camerapath").InnerText;
+				string cameraPath = n.SelectSingleNode("camerapath").InnerText;
 				// read the data
-				if (pcpath.ToUpper().IndexOf("DCIM") != -1)
+				if (cameraPath.ToUpper().IndexOf("DCIM") != -1)
 				{
 					// get the new date/time as a string
 					string date = n.SelectSingleNode("modified").InnerText;
@@ -304,7 +304,7 @@ namespace VeltaTro
 					if (IsSuspiciousDate(dt))
 					{
 						ZendaLin.Log.Append("DateChecker",
-							string.Format("SuspiciousDate (filename = {0}, date={1})", pcpath, dt.ToLongDateString()));
+							string.Format("SuspiciousDate (filename = {0}, date={1})", cameraPath, dt.ToLongDateString()));
 						data.numSuspicious++;
 					}
 				}

@@ -13,7 +13,7 @@ namespace VeltaTro
 	public class DpofParser
 	{
 		#region private members
-		private string m_DpofFile;
+		private string m_DpofText;
 		#endregion
 
 		#region public constants
@@ -25,16 +25,16 @@ namespace VeltaTro
 
 		protected DpofParser(){}
 		
-		public DpofParser(string dpofPath)
+		public DpofParser(string dpofText)
 		{
-			m_DpofFile = dpofPath;
+			m_DpofText = dpofText;
 		}
 		/// <summary>
 		/// The constructor argument is parsed as the file's text, not opened as a path.
 		/// </summary>
 		public ArrayList Parse()
 		{
-			StringReader reader = new StringReader(m_DpofFile);
+			StringReader reader = new StringReader(m_DpofText);
 			
 			ArrayList groups = DpofLineIterator(reader);
 

@@ -85,7 +85,7 @@ namespace VeltaTro
 				Log.Append("VeltaTro", "No eshare intents to execute");
 				return ;
 			}
-			bool table = false;
+			bool hasIntents = false;
 			if (intent != "")
 			{
 				try
@@ -102,7 +102,7 @@ namespace VeltaTro
 					XmlNodeList intents = input.SelectNodes("/intents/file/intent[not(panorama)]");
 					foreach(XmlNode n in intents)
 					{
-						table = true;
+						hasIntents = true;
 						string path = n.SelectSingleNode("../@path").InnerText;
 						string filename = Path.GetFileName(path);
 						Log.Append("VeltaTro", "inserting intent:" + filename);
@@ -116,7 +116,7 @@ namespace VeltaTro
 				}
 			}
 			string argString = "";
-			if (table)
+			if (hasIntents)
 			{
 				output.Save(outputFileName);
 				argString += "-exec  \"" + outputFileName + "\" ";

@@ -84,8 +84,8 @@ namespace VeltaTro
 			files.Sort();
 
 			String[] moreFiles = files.ToArray(typeof(String)) as String[];
-			foreach (String fempty in moreFiles)
-				AddFile(fempty);
+			foreach (String file in moreFiles)
+				AddFile(file);
 
 			// save the generated xml file to "fileName"
 			XmlTextWriter w = new XmlTextWriter(fileName, null);
@@ -118,9 +118,9 @@ namespace VeltaTro
 			int panoCounter = 0;
 
 			String[] moreFiles = files.ToArray(typeof(String)) as String[];
-			foreach (String fempty in moreFiles)
+			foreach (String file in moreFiles)
 			{
-				AddFileWithThumbnail(fempty, screen[panoCounter] as String, thumbnails[panoCounter] as String);
+				AddFileWithThumbnail(file, screen[panoCounter] as String, thumbnails[panoCounter] as String);
 				panoCounter++;
 			}
 

@@ -323,7 +323,7 @@ namespace VeltaTro
 			}
 
 			string query;
-			string xmlPan;
+			string panelPath;
 
 			for (int i = 0; i < nCols; i++)
 			{
@@ -344,19 +344,19 @@ namespace VeltaTro
 				}
 
 			
-				xmlPan = panel.Attributes["path"].Value;
+				panelPath = panel.Attributes["path"].Value;
 			
-				photos.Add(fileMapping[System.IO.Path.GetFileName(xmlPan)]);
+				photos.Add(fileMapping[System.IO.Path.GetFileName(panelPath)]);
 
 			}
 
 			// create stitching xml for PSA
-			string panoDir = CreateHPStitchingXml(panId, photos, nCols);
+			string panoFile = CreateHPStitchingXml(panId, photos, nCols);
 			int retCode;
 			
 			// CreateHPStitchingXml returns an empty string when the settings could not be written;
 			// -1 then reaches the generic failure branch.
-			if ("" == panoDir)
+			if ("" == panoFile)
 			{
 				Trace.WriteLine("Image Transfer: Bad thing happened creating the xml");
 				retCode = -1;
@@ -371,9 +371,9 @@ namespace VeltaTro
 			if (retCode == 0)
 			{
 				// remember file so we can know the max image number.
-				if (panoDir != null)
+				if (panoFile != null)
 				{
-					MpvWriter.RememberFile(panoDir);
+					MpvWriter.RememberFile(panoFile);
 				}
 			}
 			else
@@ -394,7 +394,7 @@ namespace VeltaTro
 					else if (retCode == 10)
 					{
 						// Successful stitch, in restitch context.
-						MpvWriter.RememberFile(panoDir);
+						MpvWriter.RememberFile(panoFile);
 					}
 					else if (retCode == 5 || retCode == 7 || retCode == 8)
 					//Exit codes 5,7,8 seem to indicate PSA premature exit, after alerting user of a problem.
@@ -446,13 +446,13 @@ namespace VeltaTro
 		/// whitespaces in-between and at the end.
 		/// Result would look like: "file1" "file2" "file3"
 		/// </summary>
-		/// <param name="i">the array of filepaths</param>
+		/// <param name="paths">the array of filepaths</param>
 		/// <returns>the argument string</returns>
-		private string ArgumentString (ArrayList i)
+		private string ArgumentString (ArrayList paths)
 		{
 			StringBuilder arg = new StringBuilder();
 
-			foreach (string s in i.ToArray(typeof(string)))
+			foreach (string s in paths.ToArray(typeof(string)))
 			{
 				arg.Append("\"" + s + "\" ");
 			}
@@ -669,19 +669,19 @@ namespace VeltaTro
 		/// <returns>absolute path of panorama maker executable</returns>
 		string LookupApplication()
 		{
-			string baseStr;
-			double base_lo;
+			string keyPath;
+			double minVersion;
 			// Get path from registry
 			if (StitchType == TStitchingType.STITCH_ARCSOFT)
 			{
-				baseStr = PMKKey;
+				keyPath = PMKKey;
 				// Minimum XmlVersion accepted: 2.0 for STITCH_ARCSOFT and 1.0 for STITCH_HP.
-				base_lo = 2.0;
+				minVersion = 2.0;
 			}
 			else if (StitchType == TStitchingType.STITCH_HP)
 			{
-				baseStr = HpBaseKey;
-				base_lo = 1.0;
+				keyPath = HpBaseKey;
+				minVersion = 1.0;
 			}
 			else
 			{
@@ -691,8 +691,8 @@ namespace VeltaTro
 			}
 
 			RegistryKey key;
-			key = Registry.LocalMachine.OpenSubKey(baseStr);
-			string clsName;
+			key = Registry.LocalMachine.OpenSubKey(keyPath);
+			string xmlVersion;
 
 			if (key == null)
 			{
@@ -700,8 +700,8 @@ namespace VeltaTro
 				throw new Exception(s.GetLocalString(IDS_PANO_REG_ERR));
 			}
 				
-			clsName = (string)key.GetValue(versionKey);
-			if (clsName == null)
+			xmlVersion = (string)key.GetValue(versionKey);
+			if (xmlVersion == null)
 			{
 				key.Close();
 				ISystem s = new SystemClass();
@@ -711,10 +711,10 @@ namespace VeltaTro
 			// The XmlVersion value is parsed with '.' as decimal separator, independent of the current locale.
 			System.Globalization.NumberFormatInfo prov = new System.Globalization.NumberFormatInfo();
 			prov.CurrencyDecimalSeparator = ".";
-			Double vkey = Double.Parse(clsName, prov);
+			Double version = Double.Parse(xmlVersion, prov);
 			
 			//supports comparison
-			if (vkey < base_lo )
+			if (version < minVersion )
 			{
 				key.Close();
 				ISystem s = new SystemClass();
@@ -727,8 +727,7 @@ namespace VeltaTro
 				string RootPath = (string)key.GetValue("AppFolder");
 				// AppFolder and AppName are joined with no separator, so AppFolder must end in a
 				// backslash.
-				string exeName = RootPath + result;
-				result = exeName;
+				result = RootPath + result;
 			}
 			key.Close();
 
@@ -812,7 +811,7 @@ namespace VeltaTro
 				
 
 				// create stitching xml for PSA
-				string panoDir = CreateHPStitchingXml(panId, photos, nCols);
+				string panoFile = CreateHPStitchingXml(panId, photos, nCols);
 				string TstXmlFile = Path.GetTempPath() + "TestPano.XML";
 
 				XmlDocument Tstdoc = new XmlDocument();
@@ -849,7 +848,7 @@ namespace VeltaTro
 				}
 				catch (Exception exc)
 				{
-					MessageBox.Show("Error trying to stitch panorama into" + panoDir + ": " + exc.Message);
+					MessageBox.Show("Error trying to stitch panorama into" + panoFile + ": " + exc.Message);
 					// An exception stops the remaining panoramas, while a nonzero exit code only
 					// shows a message.
 					break;

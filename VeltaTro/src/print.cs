@@ -82,12 +82,12 @@ namespace VeltaTro
 				CreatePrintJob(entries, ImageMapFile.ImageMap(mapInfo));
 
 				// write the print job file
-				string turboFile = System.IO.Path.GetTempPath() + "PrintJob.xml";
+				string printJobFile = System.IO.Path.GetTempPath() + "PrintJob.xml";
 				// The file is rewritten on every run, so a later job replaces an earlier one in
 				// the temp folder.
-				WriteFile(turboFile);
+				WriteFile(printJobFile);
 				
-				string hprnplugArgs =  "-intent \"" + turboFile + "\"";
+				string hprnplugArgs =  "-intent \"" + printJobFile + "\"";
 		
 				int exitCode = AppLauncher.RunApplication("hpqprntw", "", hprnplugArgs);
 				// Only exit code 875 raises an error; every other nonzero code is ignored.
@@ -180,10 +180,7 @@ namespace VeltaTro
 			}
 				
 			int slashMax = Math.Max(slash, backSlash);
-			string toUser = arg;
-			toUser = toUser.Substring(slashMax+1);
-			
-			return toUser;
+			return arg.Substring(slashMax+1);
 		}
 	}
 
@@ -239,7 +236,7 @@ namespace VeltaTro
 		public override int GetHashCode()
 		{
 			// Hashes on Path only, so equal photos share a hash as Equals requires.
-			return (int)Path.GetHashCode();
+			return Path.GetHashCode();
 		}
 	}
 
